@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class AutoDisableGameObject : MonoBehaviour {
+
+    [SerializeField]
+    private float delayDisable = 0.1f;
+
+    void OnEnable()
+    {
+        if (delayDisable > 0)
+        {
+            Invoke("DisableObject", delayDisable);
+        }
+    }
+
+    void DisableObject()
+    {
+        gameObject.SetActive(false);
+    }
+}

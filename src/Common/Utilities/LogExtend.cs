@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+namespace Common.Utilities
+{
+    public class LogExtend
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameScene : MonoBehaviour
+{
+    public const string HOME = "Home";
+    public const string MAIN = "Main";
+    public const string GAMEPLAY = "Gameplay";
+
+}
