@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.Utilities;
-using Common.Managers;
 using AppsFlyerSDK;
 
 /// <summary>

@@ -40,6 +40,24 @@ public class GameStatistics
 
 		#endregion
 
+		#region reward
+		public const int dayPerWeek = 7;
+
+		private int mainMenuReturnCounter;
+
+		/// <summary>
+		/// Time of the last daily login reward claim.
+		/// </summary>
+		private DateTime serverTimeStamp;
+		/// <summary>
+		/// Day index (0 to dayPerWeek - 1) of the last claimed login reward; -1 before the first claim.
+		/// </summary>
+		private int currentClaimedLoginReward = -1;
+
+		private DateTime lastTimeSpinReward;
+
+		#endregion
+
 		public GameStatistics ()
 		{
 		}
@@ -177,6 +195,50 @@ public class GameStatistics
 				set {
 						highStage = value;
 				}
+		}
+
+		public int MainMenuReturnCounter {
+				get {
+						return mainMenuReturnCounter;
+				}
+				set {
+						mainMenuReturnCounter = value;
+				}
+		}
+
+		public DateTime ServerTimeStamp {
+				get {
+						return serverTimeStamp;
+				}
+				set {
+						serverTimeStamp = value;
+				}
+		}
+
+		public int CurrentClaimedLoginReward {
+				get {
+						return currentClaimedLoginReward;
+				}
+				set {
+						currentClaimedLoginReward = value;
+				}
+		}
+
+		public DateTime LastTimeSpinReward {
+				get {
+						return lastTimeSpinReward;
+				}
+				set {
+						lastTimeSpinReward = value;
+				}
+		}
+
+		/// <summary>
+		/// Reports the seconds taken to pass stage 2 to analytics.
+		/// </summary>
+		public void UpdatePassStage2 (int seconds)
+		{
+				AnalyticsManager.LogTimePassStage2 (seconds);
 		}
 
 		/// <summary>

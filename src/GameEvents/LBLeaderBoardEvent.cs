@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common.EventBus;
 using LeaderBoardSystem.Models;
 using UnityEngine;
 
@@ -60,5 +59,34 @@ namespace GameEvents
         {
             this.score = score;
         }
+    }
+
+    /// <summary>
+    /// Requests without data, received by the Google Play leaderboard manager.
+    /// </summary>
+    public struct LBEventRequestRankData
+    {
+    }
+    public struct LBEventRequestUserRankData
+    {
+    }
+    public struct LBEventRequestNextPageRankData
+    {
+    }
+    public struct LBShowLeaaderBoard
+    {
+    }
+
+    /// <summary>
+    /// Notices without data: the user's rank was stored, or moved up or down.
+    /// </summary>
+    public struct LBEventRefreshUiUserRank
+    {
+    }
+    public struct LBEventUserRankUp
+    {
+    }
+    public struct LBEventUserRankDown
+    {
     }
 }

@@ -14,9 +14,13 @@ namespace Gameplay
 
 		public Transform anchore;
 
+		// Height of the tiles' surface, where falling objects land.
+		public static float groundHeight;
+
 		void Awake ()
 		{
 			this.trans = this.transform;
+			groundHeight = this.trans.position.y;
 			this.transCam = Camera.main.transform;
 			this.stuffGenerator = (StuffGenerator)FindObjectOfType (typeof(StuffGenerator));
 

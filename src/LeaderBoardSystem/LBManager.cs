@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using Common.Utilities;
 using GameEvents;
 using LeaderBoardSystem.Models;
-using UI.Popups;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UniRx;
 using Random = UnityEngine.Random;
 using Inventory;
 
-using Common.UI;
 using UnityEngine.SceneManagement;
 
 namespace LeaderBoardSystem

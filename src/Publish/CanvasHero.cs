@@ -1,6 +1,6 @@
 namespace Publish
 {
-    using Common.Utilities;
+    using global::Common.Utilities;
     using GameEvent;
     using GameEvent.Contracts;
     using Services;

@@ -84,7 +84,7 @@ namespace SpinWheel.UI
 		{
 			if (spinning)
 				return;
-			SwitchToCanvas((int)EMenuCanvas.MainMenu);
+			SwitchToCanvas((int)EMenuCanvas.MAINMENU);
 		}
 
         private void Start()

@@ -40,7 +40,7 @@ namespace UI.Common.Popups
         public List<Item> rewardList;
         public UnityAction confirmAction;
 
-        public ShowRewardPopupEvent(string message, List<Item> rewardList, UnityAction confirmAction)
+        public ShowRewardPopupEvent(string message, List<Item> rewardList, UnityAction confirmAction = null)
         {
             this.message = message;
             this.rewardList = rewardList;

@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Announces the state of the run to every subscriber: characters (which pass it to their body
+    /// and stat), skills and ground tiles.
+    /// </summary>
+    public class GameStateManager : MonoBehaviour
+    {
+        public static event Action<GameState> gameStateChanged;
+
+        public static void SetGameState(GameState gameState)
+        {
+            if (gameStateChanged != null)
+            {
+                gameStateChanged(gameState);
+            }
+        }
+
+        /// <summary>
+        /// Skills subscribe without unsubscribing, so the event is cleared with the gameplay scene.
+        /// Characters kept across scenes subscribe again when the Gameplay scene loads.
+        /// </summary>
+        private void OnDestroy()
+        {
+            gameStateChanged = null;
+        }
+    }
+}

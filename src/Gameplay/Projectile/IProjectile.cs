@@ -1,0 +1,9 @@
+namespace Gameplay.Projectile
+{
+    /// <summary>
+    /// Marks the objects a skill or attack launches.
+    /// </summary>
+    public interface IProjectile
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The scenes and prefabs of this version, by name and Resources path, as the player's build settings list them.
+/// </summary>
+public static class SceneList
+{
+    public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
+    {
+    };
+
+    public static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>
+    {
+    };
+}

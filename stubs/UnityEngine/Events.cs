@@ -1,0 +1,72 @@
+// Stand-in for UnityEngine.Events: the UnityAction delegates and UnityEvent, whose listeners are a plain list that Invoke calls in order.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    [Serializable]
+    public class UnityEvent
+    {
+        // Serialized like a scene's persistent calls, so Instantiate copies (and rebinds) them.
+        private List<UnityAction> calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            calls.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            calls.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            calls.Clear();
+        }
+
+        public void Invoke()
+        {
+            // A copy, so a listener may add or remove listeners while the event runs.
+            foreach (UnityAction call in calls.ToArray())
+            {
+                call();
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        private List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call)
+        {
+            calls.Add(call);
+        }
+
+        public void RemoveListener(UnityAction<T0> call)
+        {
+            calls.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            calls.Clear();
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in calls.ToArray())
+            {
+                call(arg0);
+            }
+        }
+    }
+}

@@ -1,0 +1,238 @@
+// Stand-in for Unity's 2D physics: Rigidbody2D motion each fixed step, OnTriggerEnter2D when box colliders start to overlap.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Physics2D
+    {
+        private static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
+        private static readonly List<Collider2D> colliders = new List<Collider2D>();
+        // Qualifying pairs that overlapped at the last step, the earlier-registered collider first.
+        private static HashSet<(Collider2D, Collider2D)> overlapping = new HashSet<(Collider2D, Collider2D)>();
+
+        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+
+        static Physics2D()
+        {
+            EngineLoop.FixedStepped += Simulate;
+            EngineLoop.Resetting += Clear;
+        }
+
+        internal static void Register(Rigidbody2D body)
+        {
+            bodies.Add(body);
+        }
+
+        internal static void Register(Collider2D collider)
+        {
+            colliders.Add(collider);
+        }
+
+        private static void Clear()
+        {
+            bodies.Clear();
+            colliders.Clear();
+            overlapping.Clear();
+        }
+
+        // Not a prefab asset, not destroyed, active in the hierarchy.
+        private static bool IsLive(GameObject go)
+        {
+            return go != null && go.isLive && go.activeInHierarchy;
+        }
+
+        private static bool InPlay(Collider2D collider)
+        {
+            return collider != null && collider.enabled && IsLive(collider.gameObject);
+        }
+
+        private static void Simulate(float deltaTime)
+        {
+            bodies.RemoveAll(b => b == null);
+            foreach (var body in bodies.ToArray())
+            {
+                if (body != null && IsLive(body.gameObject))
+                {
+                    body.Step(deltaTime);
+                }
+            }
+
+            colliders.RemoveAll(c => c == null);
+            var active = new List<Collider2D>();
+            var mins = new List<Vector2>();
+            var maxs = new List<Vector2>();
+            var rigidbodies = new List<Rigidbody2D>();
+            foreach (var collider in colliders)
+            {
+                if (InPlay(collider))
+                {
+                    collider.GetWorldBox(out Vector2 min, out Vector2 max);
+                    active.Add(collider);
+                    mins.Add(min);
+                    maxs.Add(max);
+                    rigidbodies.Add(collider.attachedRigidbody);
+                }
+            }
+
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            var entered = new List<(Collider2D, Collider2D)>();
+            for (int i = 0; i < active.Count; i++)
+            {
+                for (int j = i + 1; j < active.Count; j++)
+                {
+                    Rigidbody2D a = rigidbodies[i];
+                    Rigidbody2D b = rigidbodies[j];
+                    if ((a == null && b == null) || (a != null && ReferenceEquals(a, b)))
+                    {
+                        continue;
+                    }
+                    if (mins[i].x < maxs[j].x && mins[j].x < maxs[i].x && mins[i].y < maxs[j].y && mins[j].y < maxs[i].y)
+                    {
+                        var pair = (active[i], active[j]);
+                        now.Add(pair);
+                        if (!overlapping.Contains(pair))
+                        {
+                            entered.Add(pair);
+                        }
+                    }
+                }
+            }
+            overlapping = now;
+
+            // A receiver switched off or destroyed by an earlier message gets nothing.
+            foreach (var (first, second) in entered)
+            {
+                if (InPlay(first))
+                {
+                    EngineLoop.SendMessage(first.gameObject, "OnTriggerEnter2D", second);
+                }
+                if (InPlay(second))
+                {
+                    EngineLoop.SendMessage(second.gameObject, "OnTriggerEnter2D", first);
+                }
+            }
+        }
+    }
+
+    public sealed class Rigidbody2D : Component
+    {
+        private Vector2 linearVelocity;
+        private float angularSpeed;
+        private float gravityMultiplier = 1f;
+        private bool kinematic;
+
+        public Rigidbody2D()
+        {
+            Physics2D.Register(this);
+        }
+
+        public Vector2 velocity
+        {
+            get { return linearVelocity; }
+            set { linearVelocity = value; }
+        }
+
+        /// <summary>Degrees per second around z.</summary>
+        public float angularVelocity
+        {
+            get { return angularSpeed; }
+            set { angularSpeed = value; }
+        }
+
+        public float gravityScale
+        {
+            get { return gravityMultiplier; }
+            set { gravityMultiplier = value; }
+        }
+
+        public bool isKinematic
+        {
+            get { return kinematic; }
+            set { kinematic = value; }
+        }
+
+        public Vector2 position => transform.position;
+
+        internal void Step(float deltaTime)
+        {
+            if (!kinematic)
+            {
+                linearVelocity += Physics2D.gravity * gravityMultiplier * deltaTime;
+            }
+            Vector3 p = transform.position;
+            transform.position = new Vector3(p.x + linearVelocity.x * deltaTime, p.y + linearVelocity.y * deltaTime, p.z);
+            if (angularSpeed != 0f)
+            {
+                transform.rotation = Quaternion.Euler(0f, 0f, angularSpeed * deltaTime) * transform.rotation;
+            }
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        private Vector2 colliderOffset;
+        private bool trigger;
+
+        public Collider2D()
+        {
+            Physics2D.Register(this);
+        }
+
+        public Vector2 offset
+        {
+            get { return colliderOffset; }
+            set { colliderOffset = value; }
+        }
+
+        public bool isTrigger
+        {
+            get { return trigger; }
+            set { trigger = value; }
+        }
+
+        /// <summary>The Rigidbody2D on this GameObject or its nearest parent, else null.</summary>
+        public Rigidbody2D attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    var body = t.GetComponent<Rigidbody2D>();
+                    if (body != null)
+                    {
+                        return body;
+                    }
+                }
+                return null;
+            }
+        }
+
+        internal virtual Vector2 LocalSize => Vector2.zero;
+
+        // World axis-aligned box: offset and size scaled by the lossy scale, rotation ignored.
+        internal void GetWorldBox(out Vector2 min, out Vector2 max)
+        {
+            Vector3 scale = transform.lossyScale;
+            Vector3 position = transform.position;
+            var center = new Vector2(position.x + colliderOffset.x * scale.x, position.y + colliderOffset.y * scale.y);
+            Vector2 size = LocalSize;
+            var half = new Vector2(Math.Abs(size.x * scale.x) * 0.5f, Math.Abs(size.y * scale.y) * 0.5f);
+            min = center - half;
+            max = center + half;
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        private Vector2 boxSize = Vector2.one;
+
+        public Vector2 size
+        {
+            get { return boxSize; }
+            set { boxSize = value; }
+        }
+
+        internal override Vector2 LocalSize => boxSize;
+    }
+}
