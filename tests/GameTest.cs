@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using Common.Utilities;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +20,7 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
         EngineLoop.Reset();
+        ClearSingletons();
         foreach (var scene in SceneList.Scenes)
         {
             EngineLoop.RegisterScene(scene.Key, scene.Value);
@@ -24,6 +28,22 @@ public abstract class GameTest : IDisposable
         foreach (var prefab in SceneList.Prefabs)
         {
             EngineLoop.RegisterPrefab(prefab.Key, prefab.Value);
+        }
+    }
+
+    /// <summary>Loads the menus and runs until the main menu shows.</summary>
+    protected static void LoadMain()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(GameScene.MAIN);
+        EngineLoop.Run(1f);
+    }
+
+    /// <summary>A new run: Singleton marks itself as quitting when destroyed, which the reset above did.</summary>
+    private static void ClearSingletons()
+    {
+        foreach (Type type in typeof(GameInit).Assembly.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsGenericType))
+        {
+            typeof(Singleton<>).MakeGenericType(type).GetField("applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
     }
 

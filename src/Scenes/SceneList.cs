@@ -9,9 +9,11 @@ public static class SceneList
 {
     public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
     {
+        { GameScene.MAIN, MainScene.Build },
     };
 
     public static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>
     {
+        { GameInitializationPrefab.Path, GameInitializationPrefab.Build },
     };
 }

@@ -63,8 +63,16 @@ namespace UnityEngine
         }
 
         /// <summary>Forgets loaded data and placeholders, so the next Load reads the files again.</summary>
+        /// <summary>Forgets the loaded assets, as a new run would: those still held compare equal to null.</summary>
         internal static void ClearCache()
         {
+            foreach (Object asset in dataAssets.Values)
+            {
+                if (!(asset is null))
+                {
+                    asset.destroyed = true;
+                }
+            }
             dataAssets.Clear();
             placeholders.Clear();
         }
