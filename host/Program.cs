@@ -3,12 +3,13 @@ using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 // The Unity player's part: registers the scenes, loads "Main", then runs frames and reads commands, one a line:
-//   Type.Method [args]     calls that public method on the active component of that type (or a static method)
+//   Type.Method [args]     calls that public method on the active component of that type (or a static method); "quoted words" make one argument
 //   wait SECONDS           runs frames
 //   key NAME               presses a key for one frame (Escape is Android's back button)
 //   focus true|false       sends OnApplicationFocus;  pause true|false  sends OnApplicationPause
@@ -55,7 +56,7 @@ public static class Program
 
     private static void Run(string line)
     {
-        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string[] words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
         string[] args = words.Skip(1).ToArray();
         switch (words[0])
         {
@@ -86,7 +87,8 @@ public static class Program
 
     private static Type FindType(string name)
     {
-        Type type = assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name || t.FullName == name);
+        Type[] types = assemblies.SelectMany(a => a.GetTypes()).ToArray();
+        Type type = types.FirstOrDefault(t => t.FullName == name) ?? types.FirstOrDefault(t => t.Name == name);
         if (type == null)
         {
             throw new ArgumentException("no type " + name);

@@ -44,6 +44,14 @@ public class ApplicationHandler : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The handler lives for the whole run, so the next run starts with back allowed.
+    /// </summary>
+    private void OnDestroy()
+    {
+        IsAllowBack = true;
+    }
+
     private static void OnBackPressed()
     {
         // Owners destroyed with their scene drop out.

@@ -38,9 +38,24 @@ public abstract class GameTest : IDisposable
         EngineLoop.Run(1f);
     }
 
-    /// <summary>A new run: Singleton marks itself as quitting when destroyed, which the reset above did.</summary>
+    /// <summary>A new run of the game on the same saved data.</summary>
+    protected static void NewRun()
+    {
+        EngineLoop.Reset();
+        ClearSingletons();
+    }
+
+    /// <summary>
+    /// Statics a new process starts without: Singleton marks itself as quitting when destroyed, which a reset does,
+    /// and the store manager keeps the store it started.
+    /// </summary>
     private static void ClearSingletons()
     {
+        foreach (string field in new[] { "storeController", "pendingOrder", "pendingProductId" })
+        {
+            typeof(Services.InappPurchaseManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        typeof(Services.InappPurchaseManager).GetField("isInitializing", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         foreach (Type type in typeof(GameInit).Assembly.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsGenericType))
         {
             typeof(Singleton<>).MakeGenericType(type).GetField("applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);

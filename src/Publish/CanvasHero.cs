@@ -505,6 +505,7 @@ namespace Publish
             //Set Unlock Status
             this.buttonUnlock.SetActive(!availableCharacter);
             this.buttonTry.SetActive(!availableCharacter);
+            this.textGoldBonus.gameObject.SetActive(true);
 
             this.buttonSelect.SetActive(!(this.currentShowedID == ScriptableObjectData.GameplayConstructor.HeroID));
 

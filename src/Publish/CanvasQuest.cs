@@ -286,7 +286,7 @@ namespace Publish
             {
                 dailyQuestProgressBar.SetActive(false);
 
-                claimDailyQuestRewardButton.SetActive(true);
+                claimDailyQuestRewardButton.SetActive(false);
 
                 dailyQuestContent.text = SoundManager.Instance.GetString("Daily Quest Cleared");
                 goldDailyReward.gameObject.SetActive(false);

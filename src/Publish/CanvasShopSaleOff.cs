@@ -99,6 +99,8 @@ namespace Publish
             // With no packs left, the panel destroys itself instead of playing the show animation.
             if (listSaleItem.Count > 0)
             {
+                listSaleItem[currentItemIndex].SetActive(false);
+                currentItemIndex = 0;
                 listSaleItem[0].SetActive(true);
                 onSymbol.position = listOffSymbol[0].position;
                 GetComponent<Animator>().Play(HashAnim.hashShowCanvas);

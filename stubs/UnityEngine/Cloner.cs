@@ -59,6 +59,7 @@ namespace UnityEngine
             bool isRect = original.transform is RectTransform;
             GameObject copy = new GameObject(original.name, isRect ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
             copy.tag = original.tag;
+            copy.layer = original.layer;
             if (!original.activeSelf)
             {
                 copy.SetActive(false);

@@ -44,6 +44,9 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
 
+        /// <summary>The physics layer (0 to 31); Physics2D.IgnoreLayerCollision pairs layers that do not touch.</summary>
+        public int layer { get; set; }
+
         public Transform transform => (Transform)components[0];
 
         public GameObject gameObject => this;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics: Rigidbody2D motion each fixed step, OnTriggerEnter2D when box colliders start to overlap.
+// Stand-in for Unity's 2D physics: Rigidbody2D motion each fixed step, OnTriggerEnter2D when box colliders on colliding layers start to overlap.
 using System;
 using System.Collections.Generic;
 
@@ -10,6 +10,8 @@ namespace UnityEngine
         private static readonly List<Collider2D> colliders = new List<Collider2D>();
         // Qualifying pairs that overlapped at the last step, the earlier-registered collider first.
         private static HashSet<(Collider2D, Collider2D)> overlapping = new HashSet<(Collider2D, Collider2D)>();
+        // The layer collision matrix: pairs of layers (lower first) whose colliders do not touch.
+        private static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
@@ -17,6 +19,20 @@ namespace UnityEngine
         {
             EngineLoop.FixedStepped += Simulate;
             EngineLoop.Resetting += Clear;
+        }
+
+        /// <summary>Colliders on the two layers stop (or, with ignore false, start again) sending trigger messages to each other.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore)
+            {
+                ignoredLayers.Add(pair);
+            }
+            else
+            {
+                ignoredLayers.Remove(pair);
+            }
         }
 
         internal static void Register(Rigidbody2D body)
@@ -34,6 +50,7 @@ namespace UnityEngine
             bodies.Clear();
             colliders.Clear();
             overlapping.Clear();
+            ignoredLayers.Clear();
         }
 
         // Not a prefab asset, not destroyed, active in the hierarchy.
@@ -45,6 +62,13 @@ namespace UnityEngine
         private static bool InPlay(Collider2D collider)
         {
             return collider != null && collider.enabled && IsLive(collider.gameObject);
+        }
+
+        private static bool IgnoresLayers(Collider2D first, Collider2D second)
+        {
+            int layer1 = first.gameObject.layer;
+            int layer2 = second.gameObject.layer;
+            return ignoredLayers.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
         }
 
         private static void Simulate(float deltaTime)
@@ -83,7 +107,7 @@ namespace UnityEngine
                 {
                     Rigidbody2D a = rigidbodies[i];
                     Rigidbody2D b = rigidbodies[j];
-                    if ((a == null && b == null) || (a != null && ReferenceEquals(a, b)))
+                    if ((a == null && b == null) || (a != null && ReferenceEquals(a, b)) || IgnoresLayers(active[i], active[j]))
                     {
                         continue;
                     }
