@@ -100,7 +100,7 @@ public static class Program
     {
         if (!typeof(Component).IsAssignableFrom(type))
         {
-            return null;
+            throw new ArgumentException(type.Name + " is not a component");
         }
         Object found = Object.FindObjectOfType(type);
         if (found == null)
