@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Held by GameInit for the scenes' backgrounds; nothing uses it yet.
+/// Held by GameInit for the scenes' backgrounds.
 /// </summary>
 public class BackgroundManager : MonoBehaviour
 {

@@ -165,8 +165,6 @@ public class BinaryDataManager : MonoBehaviour
             case ItemType.PowerUp:
                 BoughtPowerUpData.ModifyPowerUpItem((EPowerUp)itemId, value);
                 break;
-            default:
-                throw new ArgumentOutOfRangeException(nameof(itemType), itemType, null);
         }
     }
 

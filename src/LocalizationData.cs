@@ -13,7 +13,7 @@ public class LocalizationData : ScriptableObject
     private Dictionary<string, LocalizedText> textByKey;
 
     /// <summary>
-    /// The text of key in language; the key itself when the data has no such key or language.
+    /// The text of key in language; the key itself when the data has no such key.
     /// </summary>
     public string GetText(string key, string language)
     {
@@ -28,7 +28,7 @@ public class LocalizationData : ScriptableObject
 
         int languageIndex = languages.IndexOf(language);
         LocalizedText localizedText;
-        if (key == null || languageIndex < 0 || !textByKey.TryGetValue(key, out localizedText))
+        if (!textByKey.TryGetValue(key, out localizedText))
         {
             return key;
         }

@@ -199,8 +199,6 @@ public class PlayerInGameAsset
             case AssetId.CHIP_ID:
                 chip = value;
                 break;
-            default:
-                throw new ArgumentOutOfRangeException(nameof(assetId), assetId, null);
         }
     }
 

@@ -118,7 +118,7 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shakes the phone while vibration is on; there is no device here, so it prints.
+    /// Vibrates while vibration is on, as a "Vibrate" log line.
     /// </summary>
     public static void Vibrate()
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Publish;
-using UI.ScreenCover;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
@@ -11,15 +10,9 @@ using Object = UnityEngine.Object;
 
 public class DailyRewardTests : GameTest
 {
-    private static BinaryDataManager Data => GameInit.Instance.GameDataManager;
-
     private static CanvasDailyLoginReward Panel => Object.FindObjectOfType<CanvasDailyLoginReward>();
 
     private static CanvasRewardNotification Notification => Object.FindObjectOfType<CanvasRewardNotification>();
-
-    private static int Gold => SceneKit.Get<int>(Data.PlayerInGameAsset, "gold");
-
-    private static string ToastText => Object.FindObjectOfType<ToastMessage>().GetComponentInChildren<Text>().text;
 
     private static bool BoardShown(CanvasDailyLoginReward panel) => panel.transform.Find("Panel").gameObject.activeSelf;
 

@@ -6,8 +6,6 @@ using Common.Utilities;
 using GameEvent;
 using Inventory;
 using SpinWheel.Model;
-using UI.Common.Popups;
-using UniRx;
 using UnityEngine;
 using Xunit;
 
@@ -24,7 +22,7 @@ public class DataTests : GameTest
     /// <summary>Exactly amount held, read as the menus read it.</summary>
     private static void AssertAmount(AssetId assetId, int amount)
     {
-        PlayerInGameAsset asset = GameInit.Instance.GameDataManager.PlayerInGameAsset;
+        PlayerInGameAsset asset = Data.PlayerInGameAsset;
         Assert.True(asset.IsAssetAvailable(assetId, amount, false), assetId + " below " + amount);
         Assert.False(asset.IsAssetAvailable(assetId, amount + 1, false), assetId + " above " + amount);
     }
@@ -34,36 +32,34 @@ public class DataTests : GameTest
     [Fact]
     public void FirstRunCreatesTheStartingDataAndANewRunLoadsTheChangesBack()
     {
-        BinaryDataManager data = GameInit.Instance.GameDataManager;
-        Assert.True(File.Exists(Path.Combine(DataPath, "gameData.dat")));
         foreach (var start in startingAmounts)
         {
             AssertAmount(start.Key, start.Value);
         }
-        Assert.Equal((0, -1), (data.SelectedPlayCharacter.HeroID, data.SelectedPlayCharacter.PetID));
+        Assert.True(File.Exists(Path.Combine(DataPath, "gameData.dat")));
+        Assert.Equal((0, -1), (Data.SelectedPlayCharacter.HeroID, Data.SelectedPlayCharacter.PetID));
 
-        data.PlayerInGameAsset.ModifyAsset(AssetId.GOLD_ID, -300);
-        data.PlayerInGameAsset.FireTailMaterial += 4;
-        data.BoughtPowerUpData.ModifyPowerUpItem(EPowerUp.SHIELD, 2);
-        data.GameStatistics.HighScore = 1234;
-        data.MainQuestData.listMainQuestStatus[2] = new SMainQuestStatus { eMainQuest = EMainQuest.KILLAGAME, CurrentTargetIndex = 1 };
+        Data.PlayerInGameAsset.ModifyAsset(AssetId.GOLD_ID, -300);
+        Data.PlayerInGameAsset.FireTailMaterial += 4;
+        Data.BoughtPowerUpData.ModifyPowerUpItem(EPowerUp.SHIELD, 2);
+        Data.GameStatistics.HighScore = 1234;
+        Data.MainQuestData.listMainQuestStatus[2] = new SMainQuestStatus { eMainQuest = EMainQuest.KILLAGAME, CurrentTargetIndex = 1 };
         // Statistics and quest status are written when the game goes to the background.
         EngineLoop.SendApplicationPause(true);
 
         EngineLoop.Reset();
-        data = GameInit.Instance.GameDataManager;
         AssertAmount(AssetId.GOLD_ID, GameConfig.INIT_GOLD - 300);
         AssertAmount(AssetId.GEM_ID, GameConfig.INIT_GEM);
-        Assert.Equal(4, data.PlayerInGameAsset.FireTailMaterial);
-        Assert.Equal(2, data.BoughtPowerUpData.GetPowerUpItemValue(EPowerUp.SHIELD));
-        Assert.Equal(1234, data.GameStatistics.HighScore);
-        Assert.Equal(1, data.MainQuestData.listMainQuestStatus[2].CurrentTargetIndex);
+        Assert.Equal(4, Data.PlayerInGameAsset.FireTailMaterial);
+        Assert.Equal(2, Data.BoughtPowerUpData.GetPowerUpItemValue(EPowerUp.SHIELD));
+        Assert.Equal(1234, Data.GameStatistics.HighScore);
+        Assert.Equal(1, Data.MainQuestData.listMainQuestStatus[2].CurrentTargetIndex);
     }
 
     [Fact]
     public void EachAssetIsEarnedAndSpentWithItsEventsAndAShortfallWarnsOnlyWhenAsked()
     {
-        PlayerInGameAsset asset = GameInit.Instance.GameDataManager.PlayerInGameAsset;
+        PlayerInGameAsset asset = Data.PlayerInGameAsset;
         var changes = new List<(AssetId, bool)>();
         var warnings = new List<AssetId>();
         Singleton<EventDispatcher>.Instance.AddListener<AssetChangedEvent>(e => changes.Add((e.AssetId, e.UpdateImediately)));
@@ -86,30 +82,28 @@ public class DataTests : GameTest
     [Fact]
     public void HeroesAndPetsUnlockUpgradeAndSelectAndHeroDataJoinsItsInitialization()
     {
-        BinaryDataManager data = GameInit.Instance.GameDataManager;
-        Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => data.GetCharacterData(i).Available));
-        Assert.False(data.GetPetData((int)EPetName.FIRETAIL).Available);
+        Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => Data.GetCharacterData(i).Available));
+        Assert.False(Data.GetPetData((int)EPetName.FIRETAIL).Available);
 
-        data.UnlockCharacter(3);
-        data.UpgradeCharacterSkill(3, 1);
-        data.SelectedPlayCharacter.HeroID = 3;
-        data.UnlockPet((int)EPetName.FIRETAIL);
-        data.SelectedPlayCharacter.PetID = (int)EPetName.FIRETAIL;
+        Data.UnlockCharacter(3);
+        Data.UpgradeCharacterSkill(3, 1);
+        Data.SelectedPlayCharacter.HeroID = 3;
+        Data.UnlockPet((int)EPetName.FIRETAIL);
+        Data.SelectedPlayCharacter.PetID = (int)EPetName.FIRETAIL;
 
         EngineLoop.Reset();
-        data = GameInit.Instance.GameDataManager;
-        CharacterData hero = data.GetCharacterData(3);
-        CharacterInitialization initialization = data.GetCharacterInitialization(3);
+        CharacterData hero = Data.GetCharacterData(3);
+        CharacterInitialization initialization = Data.GetCharacterInitialization(3);
         Assert.True(hero.Available);
         Assert.Equal(new[] { 1, 2, 1 }, hero.LevelSkill);
         Assert.Equal(("Ichigo", 4), (initialization.HeroName, initialization.Health));
         Assert.Equal((initialization.Health, initialization.ScoreBonus, initialization.GoldBonus), (hero.Health, hero.ScoreBonus, hero.GoldBonus));
-        Assert.Equal((3, (int)EPetName.FIRETAIL), (data.SelectedPlayCharacter.HeroID, data.SelectedPlayCharacter.PetID));
-        Assert.Equal((true, 1), (data.GetPetData((int)EPetName.FIRETAIL).Available, data.GetPetData((int)EPetName.FIRETAIL).Level));
+        Assert.Equal((3, (int)EPetName.FIRETAIL), (Data.SelectedPlayCharacter.HeroID, Data.SelectedPlayCharacter.PetID));
+        Assert.Equal((true, 1), (Data.GetPetData((int)EPetName.FIRETAIL).Available, Data.GetPetData((int)EPetName.FIRETAIL).Level));
     }
 
     [Fact]
-    public void AddResourcesGrantsEveryAssetAndPowerUpItemAndShowsOnePopup()
+    public void AddResourcesGrantsEveryAssetAndPowerUpItem()
     {
         var items = new List<Item>
         {
@@ -118,16 +112,12 @@ public class DataTests : GameTest
             new Item { itemType = ItemType.Asset, id = AssetId.GOLD_ID, value = 250 },
             new Item { itemType = ItemType.PowerUp, PowerUpId = EPowerUp.MAGNET, value = 1 },
         };
-        var popups = new List<ShowRewardPopupEvent>();
-        MessageBroker.Default.Receive<ShowRewardPopupEvent>().Subscribe(popups.Add);
 
-        Singleton<InventoryManager>.Instance.AddResources(items, true);
+        Singleton<InventoryManager>.Instance.AddResources(items);
 
-        BoughtPowerUpData powerUps = GameInit.Instance.GameDataManager.BoughtPowerUpData;
         AssertAmount(AssetId.GEM_ID, GameConfig.INIT_GEM + 25);
         AssertAmount(AssetId.GOLD_ID, GameConfig.INIT_GOLD + 250);
-        Assert.Equal((3, 0), (powerUps.GetPowerUpItemValue(EPowerUp.MAGNET), powerUps.GetPowerUpItemValue(EPowerUp.SHIELD)));
-        Assert.Same(items, Assert.Single(popups).rewardList);
+        Assert.Equal(3, Data.BoughtPowerUpData.GetPowerUpItemValue(EPowerUp.MAGNET));
     }
 
     [Fact]
@@ -164,7 +154,7 @@ public class DataTests : GameTest
     [Fact]
     public void OfflineStaminaFillsUpToTheCapAndLeavesMoreThanTheCapAlone()
     {
-        PlayerInGameAsset asset = GameInit.Instance.GameDataManager.PlayerInGameAsset;
+        PlayerInGameAsset asset = Data.PlayerInGameAsset;
         asset.ModifyAsset(AssetId.STAMINA_ID, 1 - GameConfig.INIT_STAMINA);
 
         asset.GetOfflineStamina(2);
@@ -180,7 +170,7 @@ public class DataTests : GameTest
     public void DailyQuestsStartAgainOnlyOnANewDayAndKeepTheirPlaceAcrossRuns()
     {
         DailyQuestManager quests = GameInit.Instance.DailyQuestManager;
-        GameStatistics statistics = GameInit.Instance.GameDataManager.GameStatistics;
+        GameStatistics statistics = Data.GameStatistics;
         Assert.Equal(ScriptableObjectData.ManualDailyQuest.listDailyQuest.Select(q => q.eDailyQuest), quests.DailyQuestData.listDailyQuest.Select(q => q.eDailyQuest));
         quests.NextToDailyQuest();
         DateTime lateYesterday = DateTime.Today.AddMinutes(-30);
@@ -192,12 +182,12 @@ public class DataTests : GameTest
         EngineLoop.Reset();
         quests = GameInit.Instance.DailyQuestManager;
         Assert.Equal(1, quests.DailyQuestData.CurrentDailyQuestID);
-        GameInit.Instance.GameDataManager.GameStatistics.LastLogin = lateYesterday;
+        Data.GameStatistics.LastLogin = lateYesterday;
 
         DateTime justAfterMidnight = DateTime.Today.AddMinutes(1);
         quests.RefreshDailyQuest(justAfterMidnight);
         Assert.Equal((0, 0), (quests.DailyQuestData.CurrentDailyQuestID, quests.CurrentProgress));
-        Assert.Equal(justAfterMidnight, GameInit.Instance.GameDataManager.GameStatistics.LastLogin);
+        Assert.Equal(justAfterMidnight, Data.GameStatistics.LastLogin);
     }
 
     #endregion

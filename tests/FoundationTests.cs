@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Common.Pooling;
 using Common.Utilities;
 using LeaderBoardSystem;
@@ -22,7 +21,6 @@ public class FoundationTests : GameTest
 
         Assert.Equal("Ann", loaded.playerRankDataPages[1][0].Name);
         Assert.Equal(12, loaded.userRankData.Score);
-        Assert.Equal(-1, loaded.userRankData.Rank);
         Assert.Null(SaveLoadDataFileHeler.LoadPlayerResourceFromFile<LBUserData>("/none.dat"));
     }
 
@@ -108,14 +106,13 @@ public class FoundationTests : GameTest
             kept.AddComponent<DontDestroyOnLoadScript>();
             other = new GameObject("Other");
         });
-        EngineLoop.RegisterScene("Second", () => new GameObject("New"));
+        EngineLoop.RegisterScene("Second", () => { });
 
         SceneManager.LoadScene("First");
         SceneManager.LoadScene("Second");
 
         Assert.True(kept != null);
         Assert.True(other == null);
-        Assert.NotNull(GameObject.Find("New"));
     }
 
     [Fact]

@@ -3,8 +3,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Common.Utilities;
+using Publish;
+using UI.ScreenCover;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -31,11 +36,52 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    protected static BinaryDataManager Data => GameInit.Instance.GameDataManager;
+
+    protected static int Gold => SceneKit.Get<int>(Data.PlayerInGameAsset, "gold");
+
+    protected static int Gems => SceneKit.Get<int>(Data.PlayerInGameAsset, "gem");
+
+    protected static string ToastText => Object.FindObjectOfType<ToastMessage>().GetComponentInChildren<Text>().text;
+
+    protected static string LastUiSound => SceneKit.Get<AudioSource>(SoundManager.Instance, "sfxUISource").clip.name;
+
     /// <summary>Loads the menus and runs until the main menu shows.</summary>
     protected static void LoadMain()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene(GameScene.MAIN);
+        SceneManager.LoadScene(GameScene.MAIN);
         EngineLoop.Run(1f);
+    }
+
+    protected static void LoadGameplay()
+    {
+        SceneManager.LoadScene(GameScene.GAMEPLAY);
+        EngineLoop.Run(0.1f);
+    }
+
+    /// <summary>Opens a menu canvas, waits for it to show and finds T there.</summary>
+    protected static T Open<T>(EMenuCanvas canvas, float wait = 1f) where T : Object
+    {
+        CanvasController.Instance.InvokeSpecifyCanvas(canvas);
+        EngineLoop.Run(wait);
+        return Object.FindObjectOfType<T>();
+    }
+
+    /// <summary>What the action writes to the console (Debug.Log, the services' logs).</summary>
+    protected static string CaptureLog(Action action)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
     }
 
     /// <summary>A new run of the game on the same saved data.</summary>

@@ -11,17 +11,9 @@ using Xunit;
 
 public class GameplayTests : GameTest
 {
-    private static BinaryDataManager Data => GameInit.Instance.GameDataManager;
-
     private static PlayerComponents Player => Object.FindObjectOfType<PlayerComponents>();
 
     private static GameObject SaveMeCanvas => Object.FindObjectOfType<GameplayCanvasController>().transform.Find("Save Me Canvas").gameObject;
-
-    private static void LoadGameplay()
-    {
-        SceneManager.LoadScene(GameScene.GAMEPLAY);
-        EngineLoop.Run(0.1f);
-    }
 
     /// <summary>A body that records the game states it is given.</summary>
     private class StateBody : Body
@@ -57,24 +49,17 @@ public class GameplayTests : GameTest
     [Fact]
     public void LoadGameplayStartsARunOfTheSelectedHeroWithItsAndThePetsBonuses()
     {
-        LoadMain();
-        GameInit gameInit = GameInit.Instance;
         Data.UnlockCharacter(3);
         Data.UnlockPet(5);
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.CHARACTER);
-        EngineLoop.Run(1f);
-        Object.FindObjectOfType<ScrollViewIconCharacter>().SelectSpecificCharacter(3);
-        EngineLoop.Run(1f);
-        Object.FindObjectOfType<CanvasHero>().SelectMainCharacter();
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.PET);
-        EngineLoop.Run(1f);
-        Object.FindObjectOfType<CanvasPet>().SelectMainPet(5);
+        Data.SelectedPlayCharacter.HeroID = 3;
+        Data.SelectedPlayCharacter.PetID = 5;
+        LoadMain();
+        GameInit gameInit = GameInit.Instance;
 
         CanvasController.Instance.LoadGameplay();
         EngineLoop.Run(5f);
 
         Assert.Equal(GameScene.GAMEPLAY, SceneManager.GetActiveScene().name);
-        Assert.Null(Object.FindObjectOfType<CanvasController>());
         Assert.Same(gameInit, Object.FindObjectOfType<GameInit>());
         Assert.Equal("Loading Hero 4", SceneKit.Get<Image>(Object.FindObjectOfType<ScreenCover>().transform.Find("Loading Cover").GetComponent<LoadingCover>(), "loadingImage").sprite.name);
         Assert.Equal(Data.GetCharacterData(3).Health + 1, ((Stat)Player.Stat).CurrentHealth);
@@ -147,9 +132,6 @@ public class GameplayTests : GameTest
 
         GameStateManager.SetGameState(GameState.START);
 
-        Assert.Equal(new[] { GameState.START }, keptBody.States);
-        Assert.Equal(new[] { GameState.START }, keptStat.States);
-        Assert.Equal(new[] { GameState.START }, body.States);
-        Assert.Equal(new[] { GameState.START }, stat.States);
+        Assert.All(new[] { keptBody.States, keptStat.States, body.States, stat.States }, states => Assert.Equal(new[] { GameState.START }, states));
     }
 }

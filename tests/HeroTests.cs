@@ -10,21 +10,12 @@ public class HeroTests : GameTest
     private CanvasHero hero;
     private ScrollViewIconCharacter carousel;
 
-    private static BinaryDataManager Data => GameInit.Instance.GameDataManager;
-
-    private static int Gems => SceneKit.Get<int>(Data.PlayerInGameAsset, "gem");
-
-    private static int Gold => SceneKit.Get<int>(Data.PlayerInGameAsset, "gold");
-
-    private static string LastUiSound => SceneKit.Get<AudioSource>(SoundManager.Instance, "sfxUISource").clip.name;
-
     private List<VisualSkillInfo> Skills => SceneKit.Get<List<VisualSkillInfo>>(hero, "listSkillInfo");
 
     private void OpenHeroScreen()
     {
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.CHARACTER);
-        EngineLoop.Run(1f);
-        hero = Object.FindObjectOfType<CanvasHero>();
+        LoadMain();
+        hero = Open<CanvasHero>(EMenuCanvas.CHARACTER);
         carousel = Object.FindObjectOfType<ScrollViewIconCharacter>();
     }
 
@@ -38,7 +29,6 @@ public class HeroTests : GameTest
     [Fact]
     public void OpeningShowsThePlayHeroAndTheCarouselSnapsToTheHeroInFocus()
     {
-        LoadMain();
         OpenHeroScreen();
 
         Assert.Equal("Zed", hero.heroName.text);
@@ -79,7 +69,6 @@ public class HeroTests : GameTest
     [Fact]
     public void GemUnlockTakesTheGemsAndSelectsTheHeroOrOnlyPlaysTheErrorSound()
     {
-        LoadMain();
         OpenHeroScreen();
         int unlocked = Data.GameStatistics.GetData(EMainQuest.UNLOCKCHARACTER);
 
@@ -105,7 +94,6 @@ public class HeroTests : GameTest
     [Fact]
     public void PurchaseUnlocksOnlyWhenTheStorePays()
     {
-        LoadMain();
         OpenHeroScreen();
         ShowHero(2);
         Assert.True(hero.textPrice.gameObject.activeSelf);
@@ -125,7 +113,6 @@ public class HeroTests : GameTest
     [Fact]
     public void SkillUpgradeSpendsGoldAndRedrawsButIsRefusedForALockedHeroOrWithoutGold()
     {
-        LoadMain();
         OpenHeroScreen();
 
         hero.TryUpgradeSkill(0);
@@ -159,7 +146,6 @@ public class HeroTests : GameTest
     [Fact]
     public void SelectMakesTheHeroThePlayHeroAndTryStartsATrialWithTopLevelSkills()
     {
-        LoadMain();
         Data.UnlockCharacter(1);
         OpenHeroScreen();
         ShowHero(1);
@@ -187,16 +173,14 @@ public class HeroTests : GameTest
     [Fact]
     public void NewHeroBadgesFollowAvailabilityEachTimeTheScreenOpens()
     {
-        LoadMain();
         OpenHeroScreen();
         GameObject badge = carousel.listIconTransform[1].Find("Hero 1 New").gameObject;
         Assert.True(badge.activeSelf);
         Assert.False(carousel.listIconTransform[0].Find("Hero 0 New").gameObject.activeSelf);
 
         Data.UnlockCharacter(1);
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.MAINMENU);
-        EngineLoop.Run(1f);
-        OpenHeroScreen();
+        Open<CanvasMainMenu>(EMenuCanvas.MAINMENU);
+        Open<CanvasHero>(EMenuCanvas.CHARACTER);
         Assert.False(badge.activeSelf);
     }
 }

@@ -3,20 +3,11 @@ using Gameplay;
 using Gameplay.Character;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class HudTests : GameTest
 {
-    private static BinaryDataManager Data => GameInit.Instance.GameDataManager;
-
-    private static void LoadGameplay()
-    {
-        SceneManager.LoadScene(GameScene.GAMEPLAY);
-        EngineLoop.Run(0.1f);
-    }
-
     /// <summary>Counts the end events of the attack clip played on its object.</summary>
     private class AttackRecorder : MonoBehaviour
     {

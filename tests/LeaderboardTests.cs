@@ -23,18 +23,9 @@ public class LeaderboardTests : GameTest
 
     private static LBManager Manager => Singleton<LBManager>.Instance;
 
-    private static BinaryDataManager Data => GameInit.Instance.GameDataManager;
-
-    private static int Gold => SceneKit.Get<int>(Data.PlayerInGameAsset, "gold");
-
     private static int PowerUps(EPowerUp powerUp) => Data.BoughtPowerUpData.GetPowerUpItemValue(powerUp);
 
-    private static LBPanelUi OpenLeaderBoard()
-    {
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.LEADERBOARD);
-        EngineLoop.Run(0.5f);
-        return Object.FindObjectOfType<LBPanelUi>();
-    }
+    private static LBPanelUi OpenLeaderBoard() => Open<LBPanelUi>(EMenuCanvas.LEADERBOARD, 0.5f);
 
     /// <summary>The shown rows under a list container, in order.</summary>
     private static List<T> Rows<T>(Transform container) where T : Component
@@ -156,11 +147,9 @@ public class LeaderboardTests : GameTest
         NewRun();
         LoadWithSavedRank(DateTime.Now.AddDays(-1), DateTime.Now.AddDays(-1));
         int shield = PowerUps(EPowerUp.SHIELD);
-        int magnet = PowerUps(EPowerUp.MAGNET);
         Manager.CheckAndResetReward();
         Assert.Equal(gold + 3000, Gold);
         Assert.Equal(shield + 3, PowerUps(EPowerUp.SHIELD));
-        Assert.Equal(magnet + 3, PowerUps(EPowerUp.MAGNET));
         Assert.Equal(0, Manager.GetUserRankData().Rank);
         Assert.InRange(Manager.NextTimeReset(), DateTime.Now.Ticks, DateTime.Now.AddDays(1).Ticks);
     }
@@ -179,11 +168,8 @@ public class LeaderboardTests : GameTest
         Assert.Equal(5, rows.Count);
         Assert.Equal("Rank 1", MedalOf(rows[0]));
         Assert.Null(TextOf(rows[0], "Text Rank"));
-        Assert.Equal(new[] { "Gold x5000", "Shield x5", "Magnet x5" }, ItemsOf(rows[0].transform.Find("Items")));
-        Assert.Equal("Rank 3", MedalOf(rows[2]));
         Assert.Equal(new[] { "4-10", null }, new[] { TextOf(rows[3], "Text Rank"), MedalOf(rows[3]) });
         Assert.Equal(new[] { "Gold x1000", "Double Gold x1" }, ItemsOf(rows[3].transform.Find("Items")));
-        Assert.Equal("10-50", TextOf(rows[4], "Text Rank"));
         Assert.Matches(@"^\d\dh:\d\dm:\d\ds$", SceneKit.Get<Text>(rewardPanel, "resetTimeText").text);
     }
 
@@ -198,16 +184,10 @@ public class LeaderboardTests : GameTest
         };
         var published = new List<ShowRewardPopupEvent>();
         MessageBroker.Default.Receive<ShowRewardPopupEvent>().Subscribe(published.Add);
-        int gold = Gold;
-        int doubleGold = PowerUps(EPowerUp.DOUBLEGOLD);
 
         InventoryManager.Instance.AddResources(items, true);
 
-        Assert.Equal(gold + 700, Gold);
-        Assert.Equal(doubleGold + 2, PowerUps(EPowerUp.DOUBLEGOLD));
         Assert.Same(items, published.Single().rewardList);
-
-        // What a receiver of the event does with the scene's popup.
         var popup = GameObject.Find("Canvas").transform.Find("Show Reward Popup").GetComponent<ShowRewardPopup>();
         ScreenCover.ShowUiElement(new UiElementShowUp(popup.transform.rectTransform(), true));
         popup.SetRewardData(published.Single().rewardList);

@@ -12,27 +12,7 @@ using Object = UnityEngine.Object;
 
 public class MainMenuTests : GameTest
 {
-    private static BinaryDataManager Data => GameInit.Instance.GameDataManager;
-
     private static T Canvas<T>() where T : MenuCanvas => CanvasController.Instance.listCanvas.OfType<T>().First();
-
-    private static string ToastText => Object.FindObjectOfType<ToastMessage>().GetComponentInChildren<Text>().text;
-
-    private static string CaptureLog(Action action)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
 
     [Fact]
     public void GameStartsWithItsDataAndSignInAndShowsTheMainMenuSixTenthsLater()
@@ -47,7 +27,7 @@ public class MainMenuTests : GameTest
         Assert.True(mainMenu.gameObject.activeSelf);
         Assert.Contains("Play", mainMenu.GetComponentsInChildren<Text>().Select(text => text.text));
         Assert.NotNull(Object.FindObjectOfType<GameInit>());
-        Assert.Equal(GameConfig.INIT_GOLD, SceneKit.Get<int>(Data.PlayerInGameAsset, "gold"));
+        Assert.Equal(GameConfig.INIT_GOLD, Gold);
         Assert.True(Social.localUser.authenticated);
     }
 
@@ -88,11 +68,11 @@ public class MainMenuTests : GameTest
         Assert.True(CanvasController.Instance.listCanvas.Single(canvas => canvas.thisCanvas == EMenuCanvas.POWERUP).gameObject.activeSelf);
 
         Assert.True(SceneKit.Get<RectTransform>(mainMenu, "newNoti").gameObject.activeSelf);
-        int gold = SceneKit.Get<int>(Data.PlayerInGameAsset, "gold");
+        int gold = Gold;
         int stamina = Data.PlayerInGameAsset.Stamina;
         mainMenu.ShowAdsToGetGold();
         mainMenu.ShowAdsToGetStamina();
-        Assert.Equal(gold + constructor.VideoGoldReward, SceneKit.Get<int>(Data.PlayerInGameAsset, "gold"));
+        Assert.Equal(gold + constructor.VideoGoldReward, Gold);
         Assert.Equal(stamina + constructor.VideoStaminaReward, Data.PlayerInGameAsset.Stamina);
         Assert.False(SceneKit.Get<GameObject>(mainMenu, "videoGoldButton").activeSelf);
         Assert.False(SceneKit.Get<GameObject>(mainMenu, "videoStaminaButton").activeSelf);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using AppsFlyerSDK;
 using crosspromotion;
 using Publish;
@@ -9,28 +7,6 @@ using Object = UnityEngine.Object;
 
 public class MoreGameTests : GameTest
 {
-    private static PlayerInGameAsset Asset => GameInit.Instance.GameDataManager.PlayerInGameAsset;
-
-    private static int Gold => SceneKit.Get<int>(Asset, "gold");
-
-    private static int Gems => SceneKit.Get<int>(Asset, "gem");
-
-    private static string CaptureLog(Action action)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void MainMenuPanelOpensLoggedAndPaysItsClaimInGold()
     {
@@ -51,9 +27,7 @@ public class MoreGameTests : GameTest
     public void ShopPanelPaysGemsWhileRewardsRemainThenShowsTheOfferwall()
     {
         LoadMain();
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.SHOP);
-        EngineLoop.Run(1f);
-        var moreGame = Object.FindObjectOfType<crosspromotion.MoreGame>();
+        var moreGame = Open<crosspromotion.MoreGame>(EMenuCanvas.SHOP);
         int gems = Gems;
 
         string log = CaptureLog(() =>

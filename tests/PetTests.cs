@@ -6,20 +6,10 @@ using Xunit;
 
 public class PetTests : GameTest
 {
-    private static BinaryDataManager Data => GameInit.Instance.GameDataManager;
-
-    /// <summary>Loads the menus and opens the pet screen.</summary>
     private static CanvasPet OpenPetScreen()
     {
         LoadMain();
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.PET);
-        EngineLoop.Run(1f);
-        return Object.FindObjectOfType<CanvasPet>();
-    }
-
-    private static string LastUISound()
-    {
-        return SceneKit.Get<AudioSource>(SoundManager.Instance, "sfxUISource").clip.name;
+        return Open<CanvasPet>(EMenuCanvas.PET);
     }
 
     [Fact]
@@ -81,11 +71,10 @@ public class PetTests : GameTest
         CanvasPet canvasPet = OpenPetScreen();
 
         canvasPet.SummonAPet(0);
-        Assert.Equal("SFX UI " + SoundDefine.SFX_ERROR, LastUISound());
+        Assert.Equal("SFX UI " + SoundDefine.SFX_ERROR, LastUiSound);
         canvasPet.SummonAPet(3);
         EngineLoop.Step();
 
-        Assert.Equal("SFX UI " + SoundDefine.SFX_ERROR, LastUISound());
         Assert.NotEqual(Color.white, canvasPet.listVisualPetInfo[3].textSummonPrice.color);
         Assert.False(Data.GetPetData(0).Available);
         Assert.False(Data.GetPetData(3).Available);
@@ -99,12 +88,9 @@ public class PetTests : GameTest
     [Fact]
     public void SelectingAPetSavesItAndSetsTheConstructorANegativeIdChangesNothing()
     {
-        LoadMain();
         Data.UnlockPet(2);
         Data.UnlockPet(4);
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.PET);
-        EngineLoop.Run(1f);
-        CanvasPet canvasPet = Object.FindObjectOfType<CanvasPet>();
+        CanvasPet canvasPet = OpenPetScreen();
 
         canvasPet.SelectMainPet(2);
         canvasPet.SelectMainPet(4);
@@ -127,7 +113,7 @@ public class PetTests : GameTest
         Assert.Equal(GameConfig.INIT_STAMINA - 4, Data.PlayerInGameAsset.Stamina);
         Assert.Equal(1, Data.PlayerInGameAsset.HeadstoneMaterial);
         Assert.Equal(0, Data.PlayerInGameAsset.IceStoneMaterial);
-        Assert.Equal("SFX UI " + SoundDefine.SFX_ERROR, LastUISound());
+        Assert.Equal("SFX UI " + SoundDefine.SFX_ERROR, LastUiSound);
         Assert.Equal("1/10", canvasPet.listVisualPetInfo[1].textSummonPrice.text);
         Assert.Equal("x1", SceneKit.Get<UnityEngine.UI.Text>(canvasPet, "textHeadstoneValue").text);
     }

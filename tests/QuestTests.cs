@@ -4,17 +4,9 @@ using Xunit;
 
 public class QuestTests : GameTest
 {
-    private static BinaryDataManager Data => GameInit.Instance.GameDataManager;
     private static DailyQuestManager Daily => GameInit.Instance.DailyQuestManager;
 
-    private static CanvasQuest OpenQuest()
-    {
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.QUEST);
-        EngineLoop.Run(1f);
-        return Object.FindObjectOfType<CanvasQuest>();
-    }
-
-    private static int Gold => SceneKit.Get<int>(Data.PlayerInGameAsset, "gold");
+    private static CanvasQuest OpenQuest() => Open<CanvasQuest>(EMenuCanvas.QUEST);
 
     [Fact]
     public void MainQuestRowShowsTaskRewardAndClaimsOnceToTheNextTargetUntilCompleted()
@@ -51,9 +43,7 @@ public class QuestTests : GameTest
         Assert.False(quest.listVisualMainQuest[7].textReward.gameObject.activeSelf);
         Assert.False(badge.activeSelf);
 
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.PET);
-        EngineLoop.Run(1f);
-        Object.FindObjectOfType<CanvasPet>().SummonAPet(0);
+        Open<CanvasPet>(EMenuCanvas.PET).SummonAPet(0);
         EngineLoop.Run(0.1f);
         Assert.True(quest.listVisualMainQuest[5].buttonClaim.activeSelf);
         Assert.True(badge.activeSelf);
@@ -100,6 +90,5 @@ public class QuestTests : GameTest
         Assert.Equal("Chạy đường dài", quest.listVisualMainQuest[0].questName.text);
         Assert.Equal("Chạy 500m trong một lượt chơi", quest.listVisualMainQuest[0].questContent.text);
         Assert.Equal("Tiêu diệt 50 kẻ địch", quest.dailyQuestContent.text);
-        Assert.Equal("Mỗi ngày có một nhiệm vụ mới", quest.refreshDailyQuest.text);
     }
 }

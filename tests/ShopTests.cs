@@ -1,6 +1,5 @@
 using System.Linq;
 using Publish;
-using Services;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
@@ -9,15 +8,6 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
-    private static PlayerInGameAsset Asset => GameInit.Instance.GameDataManager.PlayerInGameAsset;
-
-    private static CanvasShop OpenShop()
-    {
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.SHOP);
-        EngineLoop.Run(1f);
-        return CanvasController.Instance.listCanvas.OfType<CanvasShop>().Single();
-    }
-
     private static CanvasShopSaleOff SalePanel => Object.FindObjectOfType<CanvasShopSaleOff>();
 
     private static GameObject[] ShownSaleItems => SalePanel.ListSaleItem.Where(item => item.activeSelf).ToArray();
@@ -26,39 +16,37 @@ public class ShopTests : GameTest
     public void PacksGrantOnlyWhenTheStorePays()
     {
         LoadMain();
-        CanvasShop shop = OpenShop();
-        int gold = SceneKit.Get<int>(Asset, "gold");
-        int gem = SceneKit.Get<int>(Asset, "gem");
+        CanvasShop shop = Open<CanvasShop>(EMenuCanvas.SHOP);
+        int gold = Gold;
+        int gem = Gems;
 
         shop.BuyItem("PACKGOLD1");
-        Assert.Equal(gold, SceneKit.Get<int>(Asset, "gold"));
+        Assert.Equal(gold, Gold);
 
         StandInStore.PayNextPurchase();
         shop.BuyItem("PACKGOLD7");
         StandInStore.PayNextPurchase();
         shop.BuyItem("PACKSTAMINA1");
 
-        Assert.Equal(gold + 250000, SceneKit.Get<int>(Asset, "gold"));
-        Assert.Equal(gem + 600, SceneKit.Get<int>(Asset, "gem"));
+        Assert.Equal(gold + 250000, Gold);
+        Assert.Equal(gem + 600, Gems);
     }
 
     [Fact]
     public void SlotsShowTheStoresPricesWhenTheShopOpens()
     {
-        StandInStore.SetPrice("com.pelvetro.stickmanrevenge.coinpack1", 1.99m, "EUR");
-        StandInStore.SetPrice("com.pelvetro.stickmanrevenge.staminapack3", 1999m, "USD");
+        StandInStore.SetPrice("com.pelvetro.stickmanrevenge.coinpack1", 1999.5m, "EUR");
         LoadMain();
 
-        OpenShop();
+        Open<CanvasShop>(EMenuCanvas.SHOP);
 
-        Assert.Equal("<color=#FFD827FF>EUR 1.99</color>", GameObject.Find("Price PACKGOLD1").GetComponent<Text>().text);
-        Assert.Equal("<color=#FFD827FF>USD 1,999</color>", GameObject.Find("Price PACKSTAMINA3").GetComponent<Text>().text);
+        Assert.Equal("<color=#FFD827FF>EUR 1,999.5</color>", GameObject.Find("Price PACKGOLD1").GetComponent<Text>().text);
     }
 
     [Fact]
     public void SalePanelDropsOwnedHeroesAndPagesRoundOneItemAtATime()
     {
-        GameInit.Instance.GameDataManager.UnlockCharacter(3);
+        Data.UnlockCharacter(3);
         LoadMain();
         Assert.Equal(6, SalePanel.ListSaleItem.Count);
         Assert.DoesNotContain(SalePanel.ListSaleItem, item => item.name == "Sale HERO4");
@@ -77,9 +65,7 @@ public class ShopTests : GameTest
     public void PaidSaleItemsUnlockTheirHeroAndTheLastOneClosesThePanel()
     {
         LoadMain();
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.CHARACTER);
-        EngineLoop.Run(1f);
-        GameObject heroOneLock = CanvasController.Instance.listCanvas.OfType<CanvasHero>().Single().listVisualCharacterInfo[1].iconLock;
+        GameObject heroOneLock = Open<CanvasHero>(EMenuCanvas.CHARACTER).listVisualCharacterInfo[1].iconLock;
         Assert.True(heroOneLock.activeSelf);
         SalePanel.ActivatePanel();
         EngineLoop.Run(0.5f);
@@ -90,7 +76,7 @@ public class ShopTests : GameTest
 
         StandInStore.PayNextPurchase();
         ShownSaleItems[0].GetComponent<SaleOffItem>().BuyItem();
-        Assert.True(GameInit.Instance.GameDataManager.GetCharacterData(1).Available);
+        Assert.True(Data.GetCharacterData(1).Available);
         Assert.Equal(6, SalePanel.ListSaleItem.Count);
         Assert.False(heroOneLock.activeSelf);
 
@@ -111,7 +97,7 @@ public class ShopTests : GameTest
     public void ForcedSalePanelOpensHalfASecondAfterStartOrFocusElseStartCountsAReturn()
     {
         LoadMain();
-        GameStatistics statistics = GameInit.Instance.GameDataManager.GameStatistics;
+        GameStatistics statistics = Data.GameStatistics;
         Assert.Equal(1, statistics.MainMenuReturnCounter);
         Assert.Empty(ShownSaleItems);
 

@@ -5,7 +5,6 @@ using Gameplay.Character;
 using Gameplay.Combat;
 using Gameplay.Projectile;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -14,10 +13,7 @@ public class SkillTests : GameTest
     private const float Duration = 2f;
     private const float Cooldown = 3f;
 
-    /// <summary>
-    /// A run of the hero with every skill lasting Duration and cooling down for Cooldown, and health enough to run
-    /// through the world's obstacles.
-    /// </summary>
+    /// <summary>A run of the hero, every skill lasting Duration and cooling down for Cooldown, with health to spare.</summary>
     private static PlayerComponents LoadRun(int heroId)
     {
         ScriptableObjectData.GameplayConstructor.HeroID = heroId;
@@ -27,8 +23,7 @@ public class SkillTests : GameTest
             skill.Duration = Duration;
             skill.Cooldown = Cooldown;
         }
-        SceneManager.LoadScene(GameScene.GAMEPLAY);
-        EngineLoop.Run(0.1f);
+        LoadGameplay();
         return Object.FindObjectOfType<PlayerComponents>();
     }
 

@@ -6,26 +6,24 @@ using Publish;
 using SpinWheel.Model;
 using SpinWheel.UI;
 using UI;
-using UI.ScreenCover;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 using Wheel = SpinWheel.UI.SpinWheel;
 
 public class SpinTests : GameTest
 {
     private static readonly string[] assetFields = { "gold", "gem", "stamina", "chip" };
 
-    private static PlayerInGameAsset Asset => GameInit.Instance.GameDataManager.PlayerInGameAsset;
+    private static PlayerInGameAsset Asset => Data.PlayerInGameAsset;
+
+    private static int ChipCount => SceneKit.Get<int>(Asset, "chip");
 
     private static Wheel OpenWheel()
     {
         LoadMain();
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.SPIN);
-        EngineLoop.Run(1f);
-        return CanvasController.Instance.listCanvas.OfType<Wheel>().Single();
+        return Open<Wheel>(EMenuCanvas.SPIN);
     }
 
     /// <summary>What the player holds of every item a spin can grant.</summary>
@@ -38,7 +36,7 @@ public class SpinTests : GameTest
         }
         foreach (EPowerUp powerUp in Enum.GetValues(typeof(EPowerUp)))
         {
-            holdings[(ItemType.PowerUp, (int)powerUp)] = GameInit.Instance.GameDataManager.BoughtPowerUpData.GetPowerUpItemValue(powerUp);
+            holdings[(ItemType.PowerUp, (int)powerUp)] = Data.BoughtPowerUpData.GetPowerUpItemValue(powerUp);
         }
         return holdings;
     }
@@ -81,9 +79,8 @@ public class SpinTests : GameTest
 
         wheel.OnBack();
         EngineLoop.Run(1f);
-        GameInit.Instance.GameDataManager.GameStatistics.LastTimeSpinReward = DateTime.Now;
-        CanvasController.Instance.InvokeSpecifyCanvas(EMenuCanvas.SPIN);
-        EngineLoop.Run(1.5f);
+        Data.GameStatistics.LastTimeSpinReward = DateTime.Now;
+        Open<Wheel>(EMenuCanvas.SPIN, 1.5f);
 
         Assert.False(videoButton.activeSelf);
         Assert.True(Counter(wheel).activeSelf);
@@ -119,11 +116,11 @@ public class SpinTests : GameTest
     public void AMultiSpinNeedsTenChipsAndGrantsTenRolls()
     {
         Wheel wheel = OpenWheel();
-        Asset.ModifyAsset(AssetId.CHIP_ID, 9 - SceneKit.Get<int>(Asset, "chip"));
+        Asset.ModifyAsset(AssetId.CHIP_ID, 9 - ChipCount);
         var before = Holdings();
 
         wheel.PressSpin(false);
-        Assert.Equal("Not enough chips", SceneKit.Get<Text>(Object.FindObjectOfType<ToastMessage>(), "messageText").text);
+        Assert.Equal("Not enough chips", ToastText);
         Assert.Equal(before, Holdings());
 
         Asset.ModifyAsset(AssetId.CHIP_ID, 1);
@@ -142,16 +139,16 @@ public class SpinTests : GameTest
     public void AWatchedVideoGrantsAChipSavesTheTimeAndStartsTheCountdownAndASkippedOneGrantsNothing()
     {
         Wheel wheel = OpenWheel();
-        int chips = SceneKit.Get<int>(Asset, "chip");
+        int chips = ChipCount;
 
         Advertisement.StandInResult = ShowResult.Skipped;
         wheel.OnVideoSpinClicked();
-        Assert.Equal(chips, SceneKit.Get<int>(Asset, "chip"));
+        Assert.Equal(chips, ChipCount);
         Assert.False(Counter(wheel).activeSelf);
 
         Advertisement.StandInResult = ShowResult.Finished;
         wheel.OnVideoSpinClicked();
-        Assert.Equal(chips + 1, SceneKit.Get<int>(Asset, "chip"));
+        Assert.Equal(chips + 1, ChipCount);
         Assert.False(SceneKit.Get<GameObject>(wheel, "buttonVideoSpin").activeSelf);
         var saved = SceneKit.Get<GameStatistics>(SaveLoadDataFileHeler.LoadPlayerResourceFromFile<SaveableClass>("/gameData.dat"), "gameStatistics");
         Assert.InRange((DateTime.Now - saved.LastTimeSpinReward).TotalSeconds, 0, 5);

@@ -4,7 +4,6 @@ using Gameplay;
 using Gameplay.Character;
 using Gameplay.Combat;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class TrapTests : GameTest
@@ -12,12 +11,6 @@ public class TrapTests : GameTest
     private static PlayerComponents Player => Object.FindObjectOfType<PlayerComponents>();
 
     private static Transform Camera => Object.FindObjectOfType<CameraFollow>().transform;
-
-    private static void LoadGameplay()
-    {
-        SceneManager.LoadScene(GameScene.GAMEPLAY);
-        EngineLoop.Run(0.1f);
-    }
 
     /// <summary>A live copy of a world prefab, placed and switched on as the pool's users do.</summary>
     private static T Spawn<T>(string path, Vector3 position) where T : Component

@@ -4,8 +4,8 @@ namespace Gameplay
 {
     /// <summary>
     /// Holds the stickman's state. Skills put it in the none state while their clip plays; running
-    /// out of health puts it in the die state. There is no run state in this version, so between
-    /// those CurrentState is null and no state logic runs.
+    /// out of health puts it in the die state. There is no run state, so between those
+    /// CurrentState is null and no state logic runs.
     /// </summary>
     public class StickmanController : MonoBehaviour
     {

@@ -60,14 +60,7 @@ namespace Services
 
         public static void BuyItem(string productKey, IAPOrder order)
         {
-            string productId;
-            if (!productIds.TryGetValue(productKey, out productId))
-            {
-                Debug.LogError("Unknown product " + productKey);
-                order.ReceiveResult(RESULT_FAILED);
-                return;
-            }
-            Purchase(productId, order);
+            Purchase(productIds[productKey], order);
         }
 
         public static void BuyItem(SaleOffType saleOffType, IAPOrder order)

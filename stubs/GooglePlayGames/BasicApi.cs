@@ -19,12 +19,9 @@ namespace GooglePlayGames.BasicApi
         Daily
     }
 
-    /// <summary>Positive values are successes, negative ones failures.</summary>
     public enum ResponseStatus
     {
-        Success = 1,
-        InternalError = -1,
-        NotAuthorized = -2
+        Success = 1
     }
 
     public struct PlayGamesClientConfiguration

@@ -33,12 +33,6 @@ namespace Spine
         {
             tracks.Clear();
         }
-
-        /// <summary>The track's current entry, or null when it is empty.</summary>
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            return tracks.TryGetValue(trackIndex, out List<TrackEntry> entries) && entries.Count > 0 ? entries[0] : null;
-        }
     }
 
     public class TrackEntry

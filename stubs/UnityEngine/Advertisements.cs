@@ -32,11 +32,8 @@ namespace UnityEngine.Advertisements
             };
         }
 
-        public static bool isInitialized { get; private set; }
-
         public static void Initialize(string gameId, bool testMode)
         {
-            isInitialized = true;
             Debug.Log("[Ads] Initialize " + gameId + (testMode ? " (test mode)" : ""));
         }
 

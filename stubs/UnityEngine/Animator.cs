@@ -151,7 +151,6 @@ namespace UnityEngine
         private static readonly List<Animator> animators = new List<Animator>();
 
         private RuntimeAnimatorController controller;
-        private float playbackSpeed = 1f;
 
         [NonSerialized]
         private RuntimeAnimatorController.State state;
@@ -191,12 +190,6 @@ namespace UnityEngine
                     Enter(controller.DefaultState);
                 }
             }
-        }
-
-        public float speed
-        {
-            get { return playbackSpeed; }
-            set { playbackSpeed = value; }
         }
 
         /// <summary>FNV-1a of the UTF-8 name; state and parameter names hash alike.</summary>
@@ -334,7 +327,7 @@ namespace UnityEngine
             var current = state;
             int version = stateVersion;
             float from = stateTime;
-            float to = from + deltaTime * playbackSpeed;
+            float to = from + deltaTime;
             bool includeFrom = stateFresh;
             stateFresh = false;
 

@@ -19,8 +19,6 @@ namespace UnityEngine
         public static NetworkReachability StandInReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Stand-in only: the last URL passed to OpenURL.</summary>
         public static string StandInLastOpenedUrl;
-        /// <summary>Stand-in only: set by Quit.</summary>
-        public static bool StandInQuitRequested;
 
         /// <summary>The folder named by PERSISTENT_DATA_PATH, else ~/.local/share/stickman-runner; created if missing.</summary>
         public static string persistentDataPath
@@ -52,14 +50,12 @@ namespace UnityEngine
         public static void Quit()
         {
             Console.WriteLine("Application.Quit");
-            StandInQuitRequested = true;
         }
 
         internal static void ResetStandIn()
         {
             StandInReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             StandInLastOpenedUrl = null;
-            StandInQuitRequested = false;
         }
     }
 
@@ -69,8 +65,6 @@ namespace UnityEngine
         private sealed class Store
         {
             public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
-            public Dictionary<string, string> strings = new Dictionary<string, string>();
         }
 
         private static Store store;
@@ -92,8 +86,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            Store s = Current;
-            return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
+            return Current.ints.ContainsKey(key);
         }
 
         public static int GetInt(string key, int defaultValue = 0)
@@ -103,47 +96,8 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value)
         {
-            Forget(key);
             Current.ints[key] = value;
             Save();
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Current.floats.TryGetValue(key, out float value) ? value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Forget(key);
-            Current.floats[key] = value;
-            Save();
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Current.strings.TryGetValue(key, out string value) ? value : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Forget(key);
-            Current.strings[key] = value;
-            Save();
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Forget(key))
-            {
-                Save();
-            }
-        }
-
-        private static bool Forget(string key)
-        {
-            Store s = Current;
-            return s.ints.Remove(key) | s.floats.Remove(key) | s.strings.Remove(key);
         }
 
         public static void Save()
@@ -164,16 +118,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(Text(message));
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + Text(message));
         }
 
         public static void LogError(object message)
@@ -206,20 +150,13 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
-        Space = 32,
         P = 112
     }
 
     public static class Random
     {
         private static System.Random generator = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
 
         /// <summary>Between 0 and 1, both included.</summary>
         public static float value => generator.Next(0, (1 << 24) + 1) / (float)(1 << 24);

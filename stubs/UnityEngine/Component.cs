@@ -37,7 +37,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled => enabledValue && owner.activeInHierarchy;
     }
 }

@@ -48,7 +48,6 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public sealed class TrailRenderer : Renderer
@@ -114,25 +113,19 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Holds a clip and the play state; SoundManager drives it.</summary>
+    /// <summary>Holds a clip; SoundManager drives it.</summary>
     public sealed class AudioSource : Behaviour
     {
-        [NonSerialized] private bool playing;
-
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool isPlaying => playing;
 
         public void Play()
         {
-            playing = true;
         }
 
         public void Stop()
         {
-            playing = false;
         }
     }
 }

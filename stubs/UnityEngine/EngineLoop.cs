@@ -356,25 +356,6 @@ namespace UnityEngine
 
         #region Lifecycle
 
-        /// <summary>Components of type T on live GameObjects that are active in the hierarchy.</summary>
-        internal static IEnumerable<T> LiveComponents<T>()
-        {
-            foreach (GameObject go in liveObjects.ToArray())
-            {
-                if (go.destroyed || !go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component component in go.components.ToArray())
-                {
-                    if (component is T found)
-                    {
-                        yield return found;
-                    }
-                }
-            }
-        }
-
         /// <summary>Sends Awake, OnEnable or OnDisable as the behaviour's enabled flag and its object's activity now ask.</summary>
         internal static void Refresh(MonoBehaviour behaviour)
         {

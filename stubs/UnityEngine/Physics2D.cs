@@ -176,8 +176,6 @@ namespace UnityEngine
             set { kinematic = value; }
         }
 
-        public Vector2 position => transform.position;
-
         internal void Step(float deltaTime)
         {
             if (!kinematic)

@@ -1,39 +1,28 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a store that initialises at once and answers every purchase unpaid.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable
+        Consumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        NoProductsAvailable
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public interface IPurchasingModule
@@ -89,41 +78,32 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            definitions.Add(new ProductDefinition(id, type));
+            definitions.Add(new ProductDefinition(id));
             return this;
         }
     }
 
     public class ProductDefinition
     {
-        internal ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; }
-
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
     {
-        internal ProductMetadata(decimal localizedPrice, string isoCurrencyCode, string localizedPriceString, string localizedTitle)
+        internal ProductMetadata(decimal localizedPrice, string isoCurrencyCode)
         {
             this.localizedPrice = localizedPrice;
             this.isoCurrencyCode = isoCurrencyCode;
-            this.localizedPriceString = localizedPriceString;
-            this.localizedTitle = localizedTitle;
         }
 
         public decimal localizedPrice { get; }
 
         public string isoCurrencyCode { get; }
-
-        public string localizedPriceString { get; }
-
-        public string localizedTitle { get; }
     }
 
     public class Product
@@ -147,8 +127,6 @@ namespace UnityEngine.Purchasing
         {
             this.products = products;
         }
-
-        public Product[] all => products;
 
         /// <summary>Null when the store holds no product with that id.</summary>
         public Product WithID(string id)
@@ -245,7 +223,7 @@ namespace UnityEngine.Purchasing
         /// <summary>Lists a product's price; stores initialised afterwards show it.</summary>
         public static void SetPrice(string productId, decimal price, string isoCurrencyCode)
         {
-            prices[productId] = Metadata(productId, price, isoCurrencyCode);
+            prices[productId] = new ProductMetadata(price, isoCurrencyCode);
         }
 
         /// <summary>Makes the next purchase (only that one) succeed.</summary>
@@ -256,7 +234,7 @@ namespace UnityEngine.Purchasing
 
         internal static ProductMetadata Listing(string productId)
         {
-            return prices.TryGetValue(productId, out ProductMetadata metadata) ? metadata : Metadata(productId, 0.99m, "USD");
+            return prices.TryGetValue(productId, out ProductMetadata metadata) ? metadata : new ProductMetadata(0.99m, "USD");
         }
 
         internal static bool TakePayment()
@@ -264,13 +242,6 @@ namespace UnityEngine.Purchasing
             bool paid = payNext;
             payNext = false;
             return paid;
-        }
-
-        private static ProductMetadata Metadata(string productId, decimal price, string isoCurrencyCode)
-        {
-            string amount = price.ToString("0.00", CultureInfo.InvariantCulture);
-            string text = isoCurrencyCode == "USD" ? "$" + amount : amount + " " + isoCurrencyCode;
-            return new ProductMetadata(price, isoCurrencyCode, text, productId);
         }
     }
 }

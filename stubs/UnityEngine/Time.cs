@@ -11,8 +11,6 @@ namespace UnityEngine
 
         public static float fixedDeltaTime => EngineLoop.FixedStep;
 
-        public static float unscaledDeltaTime => EngineLoop.FrameTime;
-
         public static float time => (float)EngineLoop.time;
 
         public static int frameCount { get; internal set; }

@@ -17,12 +17,6 @@ namespace UnityEngine
             set => localPositionValue = value;
         }
 
-        public Quaternion localRotation
-        {
-            get => localRotationValue;
-            set => localRotationValue = value;
-        }
-
         public Vector3 localScale
         {
             get => localScaleValue;
@@ -106,17 +100,6 @@ namespace UnityEngine
             return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
         }
 
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTransform == null)
-            {
-                return;
-            }
-            List<Transform> siblings = parentTransform.children;
-            siblings.Remove(this);
-            siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
-        }
-
         /// <summary>A direct child by name, or a slash-separated path below this transform (inactive children too).</summary>
         public Transform Find(string n)
         {
@@ -175,12 +158,6 @@ namespace UnityEngine
         {
             get => localPosition;
             set => localPosition = value;
-        }
-
-        public Vector2 anchoredPosition
-        {
-            get => localPosition;
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
 
         /// <summary>Centred on the pivot, sized by sizeDelta.</summary>

@@ -54,7 +54,6 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public bool interactable { get; set; } = true;
     }
 
     public class Button : Selectable
@@ -91,11 +90,6 @@ namespace UnityEngine.UI
                 on = value;
                 onValueChanged.Invoke(on);
             }
-        }
-
-        public void SetIsOnWithoutNotify(bool value)
-        {
-            on = value;
         }
     }
 
@@ -135,7 +129,6 @@ namespace UnityEngine.UI
         public enum Constraint
         {
             Flexible = 0,
-            FixedColumnCount = 1,
             FixedRowCount = 2
         }
 

@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Gameplay.Combat
 {
     /// <summary>
-    /// A trap shot at the player. On impact, or when the player's attack breaks it, it stops and
-    /// its visual gives way to the explosion; firing again restores the parts.
+    /// A trap shot at the player. When the player's attack breaks it, it stops and its visual
+    /// gives way to the explosion; firing again restores the parts.
     /// </summary>
     public class EnemyProjectile : Trap
     {
@@ -39,27 +39,19 @@ namespace Gameplay.Combat
             trans.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg);
         }
 
-        protected override void OnImpact()
-        {
-            Explose();
-        }
-
         protected override void OnBroke()
         {
             base.OnBroke();
             Explose();
         }
 
-        /// <summary>
-        /// Each part is optional, as in the firing code.
-        /// </summary>
         protected void Explose()
         {
             rigid2D.velocity = Vector2.zero;
-            if (trapBody != null) { trapBody.SetActive(false); }
-            if (impacter != null) { impacter.SetActive(false); }
-            if (visualProjectile != null) { visualProjectile.SetActive(false); }
-            if (explose != null) { explose.SetActive(true); }
+            trapBody.SetActive(false);
+            impacter.SetActive(false);
+            visualProjectile.SetActive(false);
+            explose.SetActive(true);
         }
     }
 }
