@@ -1,43 +1,14 @@
-using UnityEngine;
+using Common.Utilities;
 
 /// <summary>
 /// Holds the reward of the notification that opened the game, for the menus to grant. One
-/// instance lives for the whole run; it is made on first use when no scene holds one.
+/// instance lives for the whole run, made on first use.
 /// </summary>
-public class NotificationManager : MonoBehaviour
+public class NotificationManager : Singleton<NotificationManager>
 {
     public const string SALE_OFF_KEY = "Sale Off";
 
-    private static NotificationManager instance;
-
     public NotificationRewardData notificationRewardData = new NotificationRewardData();
-
-    public static NotificationManager Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<NotificationManager>();
-                if (instance == null)
-                {
-                    instance = new GameObject("NotificationManager").AddComponent<NotificationManager>();
-                }
-            }
-            return instance;
-        }
-    }
-
-    private void Awake()
-    {
-        if (instance != null && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-        instance = this;
-        DontDestroyOnLoad(gameObject);
-    }
 
     /// <summary>
     /// Called by the notification service when the player opens the game from a notification:

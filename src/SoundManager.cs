@@ -1,14 +1,15 @@
 using System;
 using System.IO;
+using Common.Utilities;
 using LitJson;
 using UnityEngine;
 
 /// <summary>
 /// Keeps the sound, music, vibration and language settings (saved in one file under the persistent
 /// data path), plays the UI sounds and the music, and gives the texts of the current language.
-/// One instance lives for the whole run; it is made on first use when no scene holds one.
+/// One instance lives for the whole run, made on first use.
 /// </summary>
-public class SoundManager : MonoBehaviour
+public class SoundManager : Singleton<SoundManager>
 {
     #region Fields
 
@@ -27,8 +28,6 @@ public class SoundManager : MonoBehaviour
 
     public static event Action languageChanged;
 
-    private static SoundManager instance;
-
     private GameSettingData gameSettingData;
     private LocalizationData localizationData;
     private AudioSource musicSource;
@@ -36,34 +35,10 @@ public class SoundManager : MonoBehaviour
 
     #endregion
 
-    public static SoundManager Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<SoundManager>();
-                if (instance == null)
-                {
-                    instance = new GameObject("SoundManager").AddComponent<SoundManager>();
-                }
-            }
-            return instance;
-        }
-    }
-
     #region Unity Methods
 
     private void Awake()
     {
-        if (instance != null && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-        instance = this;
-        DontDestroyOnLoad(gameObject);
-
         LoadSetting();
         localizationData = Resources.Load<LocalizationData>(LOCALIZATION_DATA_PATH);
 

@@ -141,77 +141,45 @@ namespace UnityEngine
 
     public sealed class Rigidbody2D : Component
     {
-        private Vector2 linearVelocity;
-        private float angularSpeed;
-        private float gravityMultiplier = 1f;
-        private bool kinematic;
-
         public Rigidbody2D()
         {
             Physics2D.Register(this);
         }
 
-        public Vector2 velocity
-        {
-            get { return linearVelocity; }
-            set { linearVelocity = value; }
-        }
+        public Vector2 velocity { get; set; }
 
         /// <summary>Degrees per second around z.</summary>
-        public float angularVelocity
-        {
-            get { return angularSpeed; }
-            set { angularSpeed = value; }
-        }
+        public float angularVelocity { get; set; }
 
-        public float gravityScale
-        {
-            get { return gravityMultiplier; }
-            set { gravityMultiplier = value; }
-        }
+        public float gravityScale { get; set; } = 1f;
 
-        public bool isKinematic
-        {
-            get { return kinematic; }
-            set { kinematic = value; }
-        }
+        public bool isKinematic { get; set; }
 
         internal void Step(float deltaTime)
         {
-            if (!kinematic)
+            if (!isKinematic)
             {
-                linearVelocity += Physics2D.gravity * gravityMultiplier * deltaTime;
+                velocity += Physics2D.gravity * gravityScale * deltaTime;
             }
             Vector3 p = transform.position;
-            transform.position = new Vector3(p.x + linearVelocity.x * deltaTime, p.y + linearVelocity.y * deltaTime, p.z);
-            if (angularSpeed != 0f)
+            transform.position = new Vector3(p.x + velocity.x * deltaTime, p.y + velocity.y * deltaTime, p.z);
+            if (angularVelocity != 0f)
             {
-                transform.rotation = Quaternion.Euler(0f, 0f, angularSpeed * deltaTime) * transform.rotation;
+                transform.rotation = Quaternion.Euler(0f, 0f, angularVelocity * deltaTime) * transform.rotation;
             }
         }
     }
 
     public class Collider2D : Behaviour
     {
-        private Vector2 colliderOffset;
-        private bool trigger;
-
         public Collider2D()
         {
             Physics2D.Register(this);
         }
 
-        public Vector2 offset
-        {
-            get { return colliderOffset; }
-            set { colliderOffset = value; }
-        }
+        public Vector2 offset { get; set; }
 
-        public bool isTrigger
-        {
-            get { return trigger; }
-            set { trigger = value; }
-        }
+        public bool isTrigger { get; set; }
 
         /// <summary>The Rigidbody2D on this GameObject or its nearest parent, else null.</summary>
         public Rigidbody2D attachedRigidbody
@@ -237,7 +205,7 @@ namespace UnityEngine
         {
             Vector3 scale = transform.lossyScale;
             Vector3 position = transform.position;
-            var center = new Vector2(position.x + colliderOffset.x * scale.x, position.y + colliderOffset.y * scale.y);
+            var center = new Vector2(position.x + offset.x * scale.x, position.y + offset.y * scale.y);
             Vector2 size = LocalSize;
             var half = new Vector2(Math.Abs(size.x * scale.x) * 0.5f, Math.Abs(size.y * scale.y) * 0.5f);
             min = center - half;
@@ -247,14 +215,9 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        private Vector2 boxSize = Vector2.one;
 
-        public Vector2 size
-        {
-            get { return boxSize; }
-            set { boxSize = value; }
-        }
+        public Vector2 size { get; set; } = Vector2.one;
 
-        internal override Vector2 LocalSize => boxSize;
+        internal override Vector2 LocalSize => size;
     }
 }
