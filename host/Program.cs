@@ -9,7 +9,8 @@ using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 // The Unity player's part: registers the scenes, loads "Main", then runs frames and reads commands, one a line:
-//   Type.Method [args]     calls that public method on the active component of that type (or a static method); "quoted words" make one argument
+//   Type.Method [args]     calls that public method on the active component of that type (or a static method); "quoted words" make one argument;
+//                          a purchase's result (an IAPOrder's ReceiveResult and the unlocks it makes) is refused: only the store answers it
 //   wait SECONDS           runs frames
 //   key NAME               presses a key for one frame (Escape is Android's back button)
 //   focus true|false       sends OnApplicationFocus;  pause true|false  sends OnApplicationPause
@@ -18,6 +19,7 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     private static readonly Assembly[] assemblies = { typeof(GameInit).Assembly, typeof(GameObject).Assembly };
+    private static readonly string[] storeAnswers = { "ReceiveResult", "SuccessUnlockCharacter", "SuccessUnlockSalePack" };
 
     public static void Main()
     {
@@ -115,6 +117,10 @@ public static class Program
         int dot = command.LastIndexOf('.');
         Type type = FindType(command.Substring(0, dot));
         string methodName = command.Substring(dot + 1);
+        if (typeof(Services.IAPOrder).IsAssignableFrom(type) && storeAnswers.Contains(methodName))
+        {
+            throw new ArgumentException(command + " is refused: only the store's answer calls it");
+        }
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
         if (method == null)

@@ -204,7 +204,7 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>Stand-in only: the store listing's prices and the payment a test makes.</summary>
+    /// <summary>Stand-in only: the store listing's prices and the payment a test makes (internal: only tests/ may set them).</summary>
     public static class StandInStore
     {
         private static readonly Dictionary<string, ProductMetadata> prices = new Dictionary<string, ProductMetadata>();
@@ -221,13 +221,13 @@ namespace UnityEngine.Purchasing
         }
 
         /// <summary>Lists a product's price; stores initialised afterwards show it.</summary>
-        public static void SetPrice(string productId, decimal price, string isoCurrencyCode)
+        internal static void SetPrice(string productId, decimal price, string isoCurrencyCode)
         {
             prices[productId] = new ProductMetadata(price, isoCurrencyCode);
         }
 
         /// <summary>Makes the next purchase (only that one) succeed.</summary>
-        public static void PayNextPurchase()
+        internal static void PayNextPurchase()
         {
             payNext = true;
         }
