@@ -16,6 +16,7 @@ using Object = UnityEngine.Object;
 //   focus true|false       sends OnApplicationFocus;  pause true|false  sends OnApplicationPause
 //   show [Type]            prints the active texts under that component, or in the whole scene
 //   inspect Type[.Member...]  prints a component's public and serialized values
+// Application.Quit, or the end of input, ends the player: OnApplicationQuit to every live script, then exit.
 public static class Program
 {
     private static readonly Assembly[] assemblies = { typeof(GameInit).Assembly, typeof(GameObject).Assembly };
@@ -37,7 +38,7 @@ public static class Program
         }
         EngineLoop.Step();
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!Application.StandInHasQuit && (line = Console.ReadLine()) != null)
         {
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#"))
@@ -53,6 +54,10 @@ public static class Program
             {
                 Console.WriteLine("! " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message);
             }
+        }
+        if (!Application.StandInHasQuit)
+        {
+            Application.Quit();
         }
     }
 

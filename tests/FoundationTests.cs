@@ -63,24 +63,6 @@ public class FoundationTests : GameTest
     }
 
     [Fact]
-    public void EscapeOpensTheQuitPopupATenthOfASecondLaterAndCloseHidesIt()
-    {
-        var popup = new GameObject("Popup Quit");
-        popup.SetActive(false);
-        var giftBox = new GameObject("GiftBox").AddComponent<GiftBox>();
-        giftBox.popupQuitGame = popup;
-
-        EngineLoop.PressKey(KeyCode.Escape);
-        EngineLoop.Step();
-        Assert.False(popup.activeSelf);
-        EngineLoop.Run(0.12f);
-        Assert.True(popup.activeSelf);
-
-        giftBox.ClosePopupQuitGame();
-        Assert.False(popup.activeSelf);
-    }
-
-    [Fact]
     public void PressingPInvokesTheSilentEventOncePerPress()
     {
         var test = new GameObject("Test").AddComponent<Test>();

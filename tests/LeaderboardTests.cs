@@ -174,7 +174,7 @@ public class LeaderboardTests : GameTest
     }
 
     [Fact]
-    public void AddingResourcesWithThePopupPublishesTheRewardPopupEventAndThePopupListsTheItems()
+    public void AddingResourcesWithThePopupShowsThePopupOverTheCoverListingTheItems()
     {
         LoadMain();
         var items = new List<Item>
@@ -182,16 +182,12 @@ public class LeaderboardTests : GameTest
             new Item { itemType = ItemType.Asset, id = AssetId.GOLD_ID, value = 700 },
             new Item { itemType = ItemType.PowerUp, PowerUpId = EPowerUp.DOUBLEGOLD, value = 2 },
         };
-        var published = new List<ShowRewardPopupEvent>();
-        MessageBroker.Default.Receive<ShowRewardPopupEvent>().Subscribe(published.Add);
 
         InventoryManager.Instance.AddResources(items, true);
 
-        Assert.Same(items, published.Single().rewardList);
         var popup = GameObject.Find("Canvas").transform.Find("Show Reward Popup").GetComponent<ShowRewardPopup>();
-        ScreenCover.ShowUiElement(new UiElementShowUp(popup.transform.rectTransform(), true));
-        popup.SetRewardData(published.Single().rewardList);
-        popup.Refresh();
+        Assert.True(popup.gameObject.activeSelf);
+        Assert.True(SceneKit.Get<Canvas>(Object.FindObjectOfType<ScreenCover>(), "coverCanvas").enabled);
         Assert.Equal(new[] { "Gold x700", "Double Gold x2" },
             ItemsOf(SceneKit.Get<RectTransform>(popup, "rewardContainer")));
     }

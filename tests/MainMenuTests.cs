@@ -87,6 +87,34 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
+    public void BackInTheMainMenuOpensTheQuitPopupATenthLaterAndQuitKeepsAClaimForTheNextStart()
+    {
+        LoadMain();
+        Data.GameStatistics.DistanceRunAGame = 600;
+        Canvas<CanvasQuest>().ClaimQuestReward(0);
+        int gold = Gold;
+        Transform popup = Canvas<CanvasMainMenu>().transform.Find("Popup Quit Game");
+
+        EngineLoop.PressKey(KeyCode.Escape);
+        EngineLoop.Step();
+        Assert.False(popup.gameObject.activeSelf);
+        EngineLoop.Run(0.12f);
+        Assert.True(popup.gameObject.activeSelf);
+        popup.Find("Button Close").GetComponent<Button>().onClick.Invoke();
+        Assert.False(popup.gameObject.activeSelf);
+
+        EngineLoop.PressKey(KeyCode.Escape);
+        EngineLoop.Run(0.12f);
+        popup.Find("Button Quit").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Application.StandInHasQuit);
+
+        NewRun();
+        LoadMain();
+        Assert.Equal(1, Data.MainQuestData.listMainQuestStatus[0].CurrentTargetIndex);
+        Assert.Equal(gold, Gold);
+    }
+
+    [Fact]
     public void SettingTogglesChangeAndSaveTheirSettingsAndTheLanguageSwitchesTheTexts()
     {
         LoadMain();

@@ -1,6 +1,8 @@
 using Publish;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class QuestTests : GameTest
 {
@@ -15,15 +17,18 @@ public class QuestTests : GameTest
         Data.GameStatistics.DistanceRunAGame = 600;
         Data.GameStatistics.BossKilled = 20;
         Data.MainQuestData.listMainQuestStatus[7] = new SMainQuestStatus { eMainQuest = EMainQuest.KILLBOSS, CurrentTargetIndex = 3 };
+        EngineLoop.SendApplicationPause(true);
+        NewRun();
+        LoadMain();
+        GameObject badge = Object.FindObjectOfType<CanvasQuest>().questNotify;
+        Assert.True(badge.activeSelf);
         CanvasQuest quest = OpenQuest();
-        GameObject badge = quest.questNotify;
         VisualMainQuest run = quest.listVisualMainQuest[0];
 
         Assert.Equal("Long Run", run.questName.text);
         Assert.Equal("Run 500m in a game", run.questContent.text);
         Assert.Equal("100", run.textReward.text);
         Assert.True(run.buttonClaim.activeSelf);
-        Assert.True(badge.activeSelf);
         Assert.Equal("50%", quest.listVisualMainQuest[4].textProgress.text);
 
         int gold = Gold;
@@ -52,8 +57,9 @@ public class QuestTests : GameTest
     [Fact]
     public void DailyQuestShowsItsRewardsAndClaimGrantsThemAndMovesOnUntilCleared()
     {
-        LoadMain();
+        SceneManager.LoadScene(GameScene.MAIN);
         Daily.DailyQuestData.CurrentProgress = 50;
+        EngineLoop.Run(1f);
         CanvasQuest quest = OpenQuest();
 
         Assert.Equal("Kill 50 enemies", quest.dailyQuestContent.text);

@@ -41,6 +41,7 @@ public class ShopTests : GameTest
         Open<CanvasShop>(EMenuCanvas.SHOP);
 
         Assert.Equal("<color=#FFD827FF>EUR 1,999.5</color>", GameObject.Find("Price PACKGOLD1").GetComponent<Text>().text);
+        Assert.Equal("<color=#FFD827FF>USD 0.99</color>", GameObject.Find("Price PACKGOLD2").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -542,7 +542,7 @@ namespace Publish
                             string isoSymbol = product.isoCurrencyCode;
                             // Invariant culture keeps the separators fixed; for example, USD and
                             // 1234.5 give "USD 1,234.5".
-                            string priceText = string.Format(CultureInfo.InvariantCulture, "<color=#FFD827FF>{0} {1:#,#.##}</color>", isoSymbol, price);
+                            string priceText = string.Format(CultureInfo.InvariantCulture, "<color=#FFD827FF>{0} {1:#,0.##}</color>", isoSymbol, price);
                             this.textPrice.text = priceText;
                         }
                         else

@@ -28,7 +28,7 @@ namespace Publish
                 decimal price = item.localizedPrice;
                 String currency = item.isoCurrencyCode;
 
-                string priceString = string.Format(CultureInfo.InvariantCulture, "<color=#FFD827FF>{0} {1:#,#.##}</color>", currency, price);
+                string priceString = string.Format(CultureInfo.InvariantCulture, "<color=#FFD827FF>{0} {1:#,0.##}</color>", currency, price);
                 textPrice.text = priceString;
             }
         }

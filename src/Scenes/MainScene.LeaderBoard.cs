@@ -79,7 +79,7 @@ public static partial class MainScene
         return rewardPanel;
     }
 
-    /// <summary>The popup that lists rewarded items; hidden until shown through the screen cover.</summary>
+    /// <summary>The popup that lists rewarded items; hidden until its receiver on the canvas shows it through the screen cover.</summary>
     private static void BuildShowRewardPopup(Context context)
     {
         var popup = SceneKit.Ui<ShowRewardPopup>("Show Reward Popup", context.Canvas);
@@ -94,6 +94,7 @@ public static partial class MainScene
         SceneKit.Set(popup, "rewardUiList", new List<ItemVisualUi>());
         SceneKit.Set(popup, "rewardUiPrefab", Resources.Load<GameObject>(ItemVisualPath));
         popup.gameObject.SetActive(false);
+        SceneKit.Set(context.Canvas.gameObject.AddComponent<RewardPopupReceiver>(), "showRewardPopup", popup);
     }
 
     /// <summary>The "Prefabs/Leaderboard/Player Rank Row" prefab: one ranked player.</summary>

@@ -38,6 +38,13 @@ public static partial class MainScene
         MenusButton(root, "Button More Game", "More Games", mainMenu.ShowMoreGame);
         MenusButtonOn(SceneKit.Get<GameObject>(mainMenu, "videoGoldButton"), "Button Video Gold", "Free Gold", mainMenu.ShowAdsToGetGold);
         MenusButtonOn(SceneKit.Get<GameObject>(mainMenu, "videoStaminaButton"), "Button Video Stamina", "Free Stamina", mainMenu.ShowAdsToGetStamina);
+
+        // Android's back button in the main menu opens the quit popup.
+        var giftBox = mainMenu.gameObject.AddComponent<GiftBox>();
+        giftBox.popupQuitGame = SceneKit.UiNode("Popup Quit Game", root);
+        MenusButton(giftBox.popupQuitGame.transform, "Button Quit", "Quit", giftBox.QuitGame);
+        MenusButton(giftBox.popupQuitGame.transform, "Button Close", "Close", giftBox.ClosePopupQuitGame);
+        giftBox.popupQuitGame.SetActive(false);
     }
 
     private static void BuildSetting(Context context)

@@ -46,6 +46,10 @@ public static partial class MainScene
         Transform questButton = context.Controller.listCanvas.OfType<CanvasMainMenu>().First().transform.Find("Button Quest");
         PlaceQuestPart(quest.questNotify.transform, "Quest Notify", questButton).gameObject.AddComponent<Image>();
         quest.questNotify.SetActive(false);
+
+        // Active at load like the pet canvas, out of sight in its Idle clip until shown: its Start shows the badge for
+        // saved progress before the screen is ever opened.
+        quest.gameObject.SetActive(true);
     }
 
     /// <summary>"Quest Slot (i)", laid out as the canvas's own lookup of its parts names them.</summary>

@@ -19,6 +19,8 @@ namespace UnityEngine
         public static NetworkReachability StandInReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Stand-in only: the last URL passed to OpenURL.</summary>
         public static string StandInLastOpenedUrl;
+        /// <summary>Stand-in only: true once Quit has run; the host then ends.</summary>
+        public static bool StandInHasQuit { get; private set; }
 
         /// <summary>The folder named by PERSISTENT_DATA_PATH, else ~/.local/share/stickman-runner; created if missing.</summary>
         public static string persistentDataPath
@@ -47,15 +49,19 @@ namespace UnityEngine
             StandInLastOpenedUrl = url;
         }
 
+        /// <summary>Ends the player as Unity does: OnApplicationQuit to every live script.</summary>
         public static void Quit()
         {
             Console.WriteLine("Application.Quit");
+            StandInHasQuit = true;
+            EngineLoop.SendApplicationQuit();
         }
 
         internal static void ResetStandIn()
         {
             StandInReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             StandInLastOpenedUrl = null;
+            StandInHasQuit = false;
         }
     }
 

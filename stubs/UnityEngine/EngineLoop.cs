@@ -257,6 +257,14 @@ namespace UnityEngine
             SendToActive("OnApplicationPause", pause);
         }
 
+        internal static void SendApplicationQuit()
+        {
+            foreach (MonoBehaviour behaviour in behaviours.ToArray())
+            {
+                SendMessage(behaviour, "OnApplicationQuit");
+            }
+        }
+
         private static void SendToActive(string methodName, bool value)
         {
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
