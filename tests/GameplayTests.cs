@@ -47,26 +47,30 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void LoadGameplayStartsARunOfTheSelectedHeroWithItsAndThePetsBonuses()
+    public void LoadGameplayStartsARunOfTheSelectedHeroWithItsAndThePetsBonusesAndSkillsAfterAnotherHeroWasBrowsed()
     {
-        Data.UnlockCharacter(3);
+        Data.UnlockCharacter(5);
         Data.UnlockPet(5);
-        Data.SelectedPlayCharacter.HeroID = 3;
+        Data.SelectedPlayCharacter.HeroID = 5;
         Data.SelectedPlayCharacter.PetID = 5;
         LoadMain();
         GameInit gameInit = GameInit.Instance;
+        Open<ScrollViewIconCharacter>(EMenuCanvas.CHARACTER).SelectSpecificCharacter(2);
+        EngineLoop.Run(1f);
+        Open<CanvasMainMenu>(EMenuCanvas.MAINMENU);
 
         CanvasController.Instance.LoadGameplay();
         EngineLoop.Run(5f);
 
         Assert.Equal(GameScene.GAMEPLAY, SceneManager.GetActiveScene().name);
         Assert.Same(gameInit, Object.FindObjectOfType<GameInit>());
-        Assert.Equal("Loading Hero 4", SceneKit.Get<Image>(Object.FindObjectOfType<ScreenCover>().transform.Find("Loading Cover").GetComponent<LoadingCover>(), "loadingImage").sprite.name);
-        Assert.Equal(Data.GetCharacterData(3).Health + 1, ((Stat)Player.Stat).CurrentHealth);
-        Assert.Equal(1.15f + Data.GetCharacterData(3).GoldBonus, ScriptableObjectData.MainCharacterData.GoldBonusFactor, 3);
-        Assert.Equal("Hero 4 Skill 2", Object.FindObjectOfType<GameplayCanvasController>().transform.Find("Skill Button 2/Icon").GetComponent<Image>().sprite.name);
-        var skill = (ManualSkillData)Resources.Load("Manual Skill Data/Character 3/Skill 0");
+        Assert.Equal("Loading Hero 6", SceneKit.Get<Image>(Object.FindObjectOfType<ScreenCover>().transform.Find("Loading Cover").GetComponent<LoadingCover>(), "loadingImage").sprite.name);
+        Assert.Equal(Data.GetCharacterData(5).Health + 1, ((Stat)Player.Stat).CurrentHealth);
+        Assert.Equal(1.15f + Data.GetCharacterData(5).GoldBonus, ScriptableObjectData.MainCharacterData.GoldBonusFactor, 3);
+        Assert.Equal("Hero 6 Skill 2", Object.FindObjectOfType<GameplayCanvasController>().transform.Find("Skill Button 2/Icon").GetComponent<Image>().sprite.name);
+        var skill = (ManualSkillData)Resources.Load("Manual Skill Data/Character 5/Skill 0");
         Assert.Equal(skill.SkillDataLevel[0].Cooldown * 0.85f, ScriptableObjectData.MainCharacterData.ListSkill[0].Cooldown, 3);
+        Assert.Equal(skill.SkillDataLevel[0].Duration * 1.15f, ScriptableObjectData.MainCharacterData.ListSkill[0].Duration, 3);
     }
 
     [Fact]

@@ -330,12 +330,11 @@ namespace Publish
             ScriptableObjectData.MainCharacterData.Health += GameInit.Instance.GameDataManager.GetCharacterData(charID).Health;
             ScriptableObjectData.MainCharacterData.GoldBonusFactor += charData.GoldBonus;
             ScriptableObjectData.MainCharacterData.AddScoreSourceBonus(SoundManager.Instance.GetString("Character word"), charData.ScoreBonus);
-            // Uses listSkillInfo, which ShowSkillInfo last filled for the hero in focus, so it
-            // assumes the play hero's skill data has been loaded.
             for (int i = 0; i < ScriptableObjectData.MainCharacterData.ListSkill.Length; i++)
             {
-                ScriptableObjectData.MainCharacterData.ListSkill[i].Duration = this.listSkillInfo[i].manualSkillData.SkillDataLevel[charData.LevelSkill[i] - 1].Duration;
-                ScriptableObjectData.MainCharacterData.ListSkill[i].Cooldown = this.listSkillInfo[i].manualSkillData.SkillDataLevel[charData.LevelSkill[i] - 1].Cooldown;
+                var manualSkillData = (ManualSkillData)Resources.Load("Manual Skill Data/Character " + charID + "/Skill " + i);
+                ScriptableObjectData.MainCharacterData.ListSkill[i].Duration = manualSkillData.SkillDataLevel[charData.LevelSkill[i] - 1].Duration;
+                ScriptableObjectData.MainCharacterData.ListSkill[i].Cooldown = manualSkillData.SkillDataLevel[charData.LevelSkill[i] - 1].Cooldown;
             }
         }
 
