@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -75,6 +76,17 @@ public class MainCharacterData : ScriptableObject
         set
         {
             increaseDurationFactor = value;
+        }
+    }
+
+    /// <summary>
+    /// Score multiplier: 1 plus every recorded score bonus.
+    /// </summary>
+    public float ScoreBonusFactor
+    {
+        get
+        {
+            return 1f + listScoreSourceBonus.Sum(scoreSourceBonus => scoreSourceBonus.bonus);
         }
     }
 

@@ -3,6 +3,7 @@ using Common.Utilities;
 using Gameplay;
 using Gameplay.Character;
 using Gameplay.Combat;
+using Publish;
 using UnityEngine;
 using Xunit;
 
@@ -35,7 +36,12 @@ public class TrapTests : GameTest
     [Fact]
     public void ASwordHurtsThePlayerBreaksOnceUnderAnAttackPayingItsBonusesHidesOffScreenAndIsWholeAgain()
     {
-        LoadGameplay();
+        // The Captain's score bonus is +10%.
+        Data.UnlockCharacter(GameplayScene.CaptainHeroId);
+        Data.SelectedPlayCharacter.HeroID = GameplayScene.CaptainHeroId;
+        LoadMain();
+        CanvasController.Instance.LoadGameplay();
+        EngineLoop.Run(5f);
         PlayerComponents player = Player;
         var stat = (Stat)player.Stat;
         int health = stat.CurrentHealth;
@@ -56,7 +62,7 @@ public class TrapTests : GameTest
         Assert.False(sword.Body.SoftBody.gameObject.activeSelf);
         Assert.False(sword.transform.Find("Impacter").gameObject.activeSelf);
         Assert.Equal(Mathf.RoundToInt(2 * ScriptableObjectData.MainCharacterData.GoldBonusFactor), player.PlayerGoldManager.Gold);
-        Assert.Equal(10, player.PlayerScoreManager.Score);
+        Assert.Equal(11, player.PlayerScoreManager.Score);
         Assert.Equal(health - 1, stat.CurrentHealth);
 
         sword.transform.position = new Vector3(Camera.position.x - ComponentCacher.outScreenOffset - 1, GameplayScene.GroundHeight, 0);

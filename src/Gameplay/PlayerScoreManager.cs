@@ -11,9 +11,12 @@ namespace Gameplay
 
         public int Score => score;
 
+        /// <summary>
+        /// The run's score bonuses apply: with +10%, 10 score adds 11.
+        /// </summary>
         public void AddScore(int amount)
         {
-            score += amount;
+            score += Mathf.RoundToInt(amount * ScriptableObjectData.MainCharacterData.ScoreBonusFactor);
         }
     }
 }
