@@ -29,7 +29,12 @@ public class SkillTests : GameTest
 
     private static void Press(int skill)
     {
-        Object.FindObjectOfType<GameplayCanvasController>().transform.Find("Skill Button " + (skill + 1)).GetComponent<Button>().onClick.Invoke();
+        Press("Skill Button " + (skill + 1));
+    }
+
+    private static void Press(string button)
+    {
+        Object.FindObjectOfType<GameplayCanvasController>().transform.Find(button).GetComponent<Button>().onClick.Invoke();
     }
 
     /// <summary>A target with 10 health whose soft body is a unit box centred at (x, y).</summary>
@@ -53,23 +58,32 @@ public class SkillTests : GameTest
     }
 
     [Fact]
-    public void BaseAttackClipsThrowTheShieldAndFireTheShotAtTwiceTheRunSpeed()
+    public void TheAttackButtonThrowsTheShieldAndFiresTheShotAtTwiceTheRunSpeedButNotWhileASkillHoldsThePlayerOrAfterDeath()
     {
-        PlayerComponents player = LoadRun(GameplayScene.CaptainHeroId);
+        LoadRun(GameplayScene.CaptainHeroId);
         Stat dummy = Dummy(6, GameplayScene.GroundHeight + 1);
-        player.PlayerAnimator.SetTrigger("Attack");
+        Press("Attack Button");
         EngineLoop.Run(0.25f);
         Projectile shield = Active<Projectile>().Single();
         Assert.Equal(new Vector2(16, 0), shield.GetComponent<Rigidbody2D>().velocity);
         EngineLoop.Run(0.3f);
         Assert.Equal(9, dummy.CurrentHealth);
         Assert.False(shield.IsActive());
+        Press(0);
+        Press("Attack Button");
+        EngineLoop.Run(0.25f);
+        Assert.Empty(Active<Projectile>());
 
         NewRun();
-        player = LoadRun(GameplayScene.Hero6HeroId);
-        player.PlayerAnimator.SetTrigger("Attack");
+        PlayerComponents player = LoadRun(GameplayScene.Hero6HeroId);
+        Press("Attack Button");
         EngineLoop.Run(0.25f);
         Assert.Equal(new Vector2(16, 0), Active<Hero6NormalProjectile>().Single().GetComponent<Rigidbody2D>().velocity);
+        EngineLoop.Run(0.5f);
+        player.Stat.GetDamaged(100);
+        Press("Attack Button");
+        EngineLoop.Run(0.25f);
+        Assert.Empty(Active<Hero6NormalProjectile>());
     }
 
     [Fact]
@@ -155,14 +169,14 @@ public class SkillTests : GameTest
         Stat dummy = Dummy(5, GameplayScene.GroundHeight + 3);
         Press(0);
         Assert.Equal(Hero6BaseAttack.rocketFire, baseAttack.FireType);
-        player.PlayerAnimator.SetTrigger("Attack");
+        Press("Attack Button");
         EngineLoop.Run(0.8f);
         Assert.Equal(8, dummy.CurrentHealth);
         EngineLoop.Run(Duration);
         Assert.Equal(Hero6BaseAttack.normalFire, baseAttack.FireType);
 
         Press(1);
-        player.PlayerAnimator.SetTrigger("Attack");
+        Press("Attack Button");
         EngineLoop.Run(0.4f);
         Assert.Equal(8, Active<Hero6NormalProjectile>().Length);
         Assert.True(SceneKit.Get<BoxCollider2D>(Active<Hero6StormImpactor>().Single(), "boxImpactor").size.y > 2);

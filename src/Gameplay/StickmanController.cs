@@ -21,6 +21,8 @@ namespace Gameplay
 
         private PlayerInput playerInput;
 
+        private PlayerComponents playerComponents;
+
         public IStickmanState CurrentState { get; set; }
 
         private void Awake()
@@ -34,6 +36,7 @@ namespace Gameplay
         /// </summary>
         public void CacheComponents(PlayerComponents playerComponents)
         {
+            this.playerComponents = playerComponents;
             playerMovement = playerComponents.PlayerMovement;
             playerInput = playerComponents.PlayerInput;
             playerComponents.Stat.OnRunOutOfHealth += OnRunOutOfHealth;
@@ -44,6 +47,22 @@ namespace Gameplay
             if (CurrentState != null)
             {
                 CurrentState.Update();
+            }
+        }
+
+        /// <summary>
+        /// The attack button's press: a state takes it; with none, the attack clip plays while the
+        /// controls are on, and its event fires the base attack.
+        /// </summary>
+        public void PointerDownAttack()
+        {
+            if (CurrentState != null)
+            {
+                CurrentState.PointerDownAttack();
+            }
+            else if (playerInput.CanControl)
+            {
+                playerComponents.PlayerAnimator.SetTrigger("Attack");
             }
         }
 

@@ -5,10 +5,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The HUD pieces of the "Gameplay" scene: a hidden power-up button per kind of power-up, of which the start-up
-/// sets up one per power-up the player has bought; the blood smear that splashes when the player is hit; the
-/// multi-kill banner; and the player's Spine model, the SkeletonAnimator that PlayerAnimationLoader swaps the
-/// skeleton data of.
+/// The HUD pieces of the "Gameplay" scene: the attack button, whose press the player's controller takes; a hidden
+/// power-up button per kind of power-up, of which the start-up sets up one per power-up the player has bought; the
+/// blood smear that splashes when the player is hit; the multi-kill banner; and the player's Spine model, the
+/// SkeletonAnimator that PlayerAnimationLoader swaps the skeleton data of.
 /// </summary>
 public static partial class GameplayScene
 {
@@ -18,6 +18,9 @@ public static partial class GameplayScene
 
     static partial void BuildHud(Context context)
     {
+        var attackButton = SceneKit.Ui<Button>("Attack Button", context.Canvas);
+        attackButton.gameObject.AddComponent<Image>();
+        attackButton.onClick.AddListener(context.Player.GetComponent<StickmanController>().PointerDownAttack);
         BuildPowerUpButtons(context);
         BuildBloodScreen(context);
         BuildMultiKillScreen(context);
