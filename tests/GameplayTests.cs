@@ -126,15 +126,17 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void AGameStateReachesTheBodyAndStatOfEveryCharacterAlsoAfterTheSceneReloads()
+    public void TheRunsStartReachesTheBodyAndStatOfEveryCharacterAlsoAfterTheSceneReloads()
     {
         var (keptBody, keptStat) = NewCharacter("Kept");
         Object.DontDestroyOnLoad(keptBody.gameObject);
         LoadGameplay();
-        LoadGameplay();
-        var (body, stat) = NewCharacter("Dummy");
+        keptBody.States.Clear();
+        keptStat.States.Clear();
 
-        GameStateManager.SetGameState(GameState.START);
+        SceneManager.LoadScene(GameScene.GAMEPLAY);
+        var (body, stat) = NewCharacter("Dummy");
+        EngineLoop.Run(0.1f);
 
         Assert.All(new[] { keptBody.States, keptStat.States, body.States, stat.States }, states => Assert.Equal(new[] { GameState.START }, states));
     }

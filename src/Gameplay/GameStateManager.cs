@@ -5,7 +5,7 @@ namespace Gameplay
 {
     /// <summary>
     /// Announces the state of the run to every subscriber: characters (which pass it to their body
-    /// and stat), skills and ground tiles.
+    /// and stat), skills and ground tiles. The run starts with the scene.
     /// </summary>
     public class GameStateManager : MonoBehaviour
     {
@@ -17,6 +17,11 @@ namespace Gameplay
             {
                 gameStateChanged(gameState);
             }
+        }
+
+        private void Start()
+        {
+            SetGameState(GameState.START);
         }
 
         /// <summary>
