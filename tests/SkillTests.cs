@@ -156,8 +156,9 @@ public class SkillTests : GameTest
         Press(2);
         Assert.Equal(full - 1, stat.CurrentHealth);
         EngineLoop.Run(Cooldown + 0.1f);
+        int health = stat.CurrentHealth;
         Press(2);
-        Assert.Equal(full, stat.CurrentHealth);
+        Assert.Equal(health + 1, stat.CurrentHealth);
     }
 
     [Fact]
@@ -178,7 +179,7 @@ public class SkillTests : GameTest
         Press(1);
         Press("Attack Button");
         EngineLoop.Run(0.4f);
-        Assert.Equal(8, Active<Hero6NormalProjectile>().Length);
+        Assert.Equal(8, SceneKit.Get<List<Projectile>>(player.GetComponent<Hero6BulletStorm>(), "bulletPool").Count);
         Assert.True(SceneKit.Get<BoxCollider2D>(Active<Hero6StormImpactor>().Single(), "boxImpactor").size.y > 2);
         EngineLoop.Run(Duration);
         Assert.Equal(Hero6BaseAttack.normalFire, baseAttack.FireType);
@@ -199,14 +200,16 @@ public class SkillTests : GameTest
         Assert.Equal(8, SceneKit.Get<List<StarRocketFragment>>(starRocket, "fragmentPool").Count);
         Assert.Null(player.PlayerController.CurrentState);
 
-        EngineLoop.Run(1f);
+        EngineLoop.Run(0.3f);
         dummy.gameObject.SetActive(false);
+        float x = player.transform.position.x;
         Press(2);
-        EngineLoop.Run(1f);
+        EngineLoop.Run(0.85f);
         StarRocketFragment[] fragments = Active<StarRocketFragment>();
         Assert.Equal(8, fragments.Length);
-        // The ring's centre: where the rocket's life ran out, speed × life past the launch point.
-        Assert.InRange(fragments.Average(f => f.transform.position.x), 8.5f, 10);
+        // The ring's centre: where the rocket's life ran out, speed × life past the launch point, which the run
+        // has carried on from where the button was pressed.
+        Assert.InRange(fragments.Average(f => f.transform.position.x) - x, 11, 12.5f);
 
         for (int i = 0; i < 3; i++)
         {
@@ -224,8 +227,8 @@ public class SkillTests : GameTest
         player.transform.position += new Vector3(0, 3, 0);
         float y = player.transform.position.y;
         // One within the slash, behind where the X starts; one further on, in the X's way.
-        Stat near = Dummy(0.4f, y + 1);
-        Stat far = Dummy(5, y + 1);
+        Stat near = Dummy(player.transform.position.x + 3, y + 1);
+        Stat far = Dummy(player.transform.position.x + 8, y + 1);
         Press(0);
         Assert.True(player.PlayerInput.isSkillInUse);
         Assert.Equal(0, player.Rigid2D.gravityScale);
@@ -251,14 +254,18 @@ public class SkillTests : GameTest
         // Its first step is taken at once.
         Assert.InRange(heads[0].position.x - player.transform.position.x, 1, 1.5f);
         EngineLoop.Run(0.3f);
-        Assert.True(heads[0].position.x > player.transform.position.x + 5);
+        Assert.True(heads[0].position.x > player.transform.position.x + 3);
         Press(1);
         Press(1);
         Press(1);
         Assert.All(heads, h => Assert.True(h.gameObject.activeSelf));
         Assert.True(heads[0].position.x > heads[1].position.x);
-        EngineLoop.Run(1f);
-        Assert.All(heads, h => Assert.False(h.gameObject.activeSelf));
+        while (heads[0].gameObject.activeSelf)
+        {
+            EngineLoop.Step();
+        }
         Assert.True(heads[0].position.x >= Camera.main.transform.position.x + 10);
+        EngineLoop.Run(0.5f);
+        Assert.All(heads, h => Assert.False(h.gameObject.activeSelf));
     }
 }

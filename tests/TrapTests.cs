@@ -97,15 +97,17 @@ public class TrapTests : GameTest
         int health = stat.CurrentHealth;
         var projectile = Object.Instantiate(Resources.Load<GameObject>(WorldPrefabs.Boss5ProjectilePath)).GetComponent<Boss5Projectile>();
         int impacts = 0;
+        float x = Player.transform.position.x;
 
-        projectile.FireOnPlayer(new Vector3(6, 2, 0), () => impacts++);
+        // Ahead of the runner, who meets it a little after half way.
+        projectile.FireOnPlayer(new Vector3(x + 12, 1, 0), () => impacts++);
 
         Sprite look = SceneKit.Get<GameObject>(projectile, "visualProjectile").GetComponent<SpriteRenderer>().sprite;
         Assert.Contains(look, SceneKit.Get<Sprite[]>(projectile, "visualSprite"));
         EngineLoop.Run(0.5f);
         // Half way to the body's centre, one unit over the feet, in half a second.
-        Assert.Equal(3, projectile.transform.position.x, 1);
-        Assert.Equal(0.5f, projectile.transform.position.y, 1);
+        Assert.Equal(x + 6, projectile.transform.position.x, 1);
+        Assert.Equal(0, projectile.transform.position.y, 1);
         Assert.Equal(0, impacts);
         EngineLoop.Run(0.5f);
         Assert.Equal(1, impacts);
@@ -158,23 +160,26 @@ public class TrapTests : GameTest
     }
 
     [Fact]
-    public void OnStartTheTilesAheadGetTheirFirstObstaclesAndTilesLeftBehindJumpAheadWithNewOnes()
+    public void ARunCarriesThePlayerTheCameraAndTheTilesOnAndItsStartPutsObstaclesAheadThatReachThePlayer()
     {
         LoadGameplay();
+        PlayerComponents player = Player;
+        var stat = (Stat)player.Stat;
+        int health = stat.CurrentHealth;
         Ground[] tiles = Object.FindObjectsOfType(typeof(Ground)).Cast<Ground>().ToArray();
-
-        GameStateManager.SetGameState(GameState.START);
-        EngineLoop.Run(0.1f);
         Trap[] first = Object.FindObjectsOfType(typeof(Trap)).Cast<Trap>().ToArray();
         Assert.Equal(2, first.Length);
         Assert.All(first, trap => Assert.InRange(trap.transform.position.x, Camera.position.x + 16, Camera.position.x + 32));
         Assert.All(first, trap => Assert.Equal(GameplayScene.GroundHeight, trap.transform.position.y));
 
         float last = tiles.Max(tile => tile.transform.position.x);
-        Player.transform.position += new Vector3(20, 0, 0);
-        EngineLoop.Run(0.1f);
+        EngineLoop.Run(2f);
+        Assert.InRange(player.transform.position.x, 16, 17);
+        Assert.Equal(player.transform.position.x + 5, Camera.position.x);
         Assert.Equal(new[] { last + 10, last + 20 }, tiles.Select(tile => tile.transform.position.x).Where(x => x > last).OrderBy(x => x));
-        Assert.Equal(4, Object.FindObjectsOfType(typeof(Trap)).Cast<Trap>().Count(trap => trap.transform.position.x > last + 9));
+        Assert.Equal(6, Object.FindObjectsOfType(typeof(Trap)).Length);
+        EngineLoop.Run(2f);
+        Assert.True(stat.CurrentHealth < health);
     }
 
     [Fact]

@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Gameplay
 {
     /// <summary>
-    /// The player's body under gravity: it falls onto the ground height and stays on it.
-    /// currentSpeed is the run pace that attacks and skills scale their projectiles by.
+    /// The player's body under gravity: it runs right at currentSpeed, falls onto the ground height
+    /// and stays on it. Attacks and skills scale their projectiles by currentSpeed.
     /// </summary>
     public class PlayerMovement : MonoBehaviour
     {
@@ -56,6 +56,7 @@ namespace Gameplay
         /// </summary>
         private void Update()
         {
+            rigid2D.velocity = new Vector2(currentSpeed, rigid2D.velocity.y);
             Vector3 position = trans.position;
             if (position.y <= Ground.groundHeight && rigid2D.velocity.y <= 0)
             {
