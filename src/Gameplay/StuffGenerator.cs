@@ -11,8 +11,7 @@ namespace Gameplay
     public class StuffGenerator : MonoBehaviour
     {
         /// <summary>
-        /// The obstacles to pick from. Their prefabs are inactive, so the pool can tell used
-        /// copies from free ones.
+        /// The obstacles to pick from; the pool hands out a copy that is not in use.
         /// </summary>
         [SerializeField] private List<ObjectPoolItem> listStuff;
 

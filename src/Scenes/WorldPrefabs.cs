@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The obstacles and enemy pieces of the gameplay world, as prefab assets: the sword and javelin traps the stuff
-/// generator pools, the projectile boss 5 fires and the bomb of boss 3. Each one is an inactive template, as
-/// ObjectPooler expects: its copies wait inactive until they are placed or fired.
+/// generator pools, the projectile boss 5 fires and the bomb of boss 3. The traps are active templates, as prefabs
+/// are saved: ObjectPooler switches off the copies it makes up front. The boss pieces are inactive templates, so
+/// their copies wait until they are fired.
 /// </summary>
 public static class WorldPrefabs
 {
@@ -26,7 +27,7 @@ public static class WorldPrefabs
         SceneKit.Set(trap, "fxBroke", Effect("Fx Broke", prefab.transform, new Vector3(0, 1, 0)));
         SetTrapParts(trap, new Vector2(0.8f, 2f), new Vector2(0.6f, 1.8f), 1);
         Bonus(prefab, 2, 10);
-        return SceneKit.Inactive(prefab);
+        return prefab;
     }
 
     /// <summary>A javelin that flies left at chest height with a trail; its Animator shows it whole or broken.</summary>
@@ -44,7 +45,7 @@ public static class WorldPrefabs
         SceneKit.Set(trail.AddComponent<TrailRendererLayerSetter>(), "sortingOrder", 2);
         SetTrapParts(trap, new Vector2(1.6f, 0.4f), new Vector2(1.4f, 0.3f), 1, 1.2f);
         Bonus(prefab, 3, 15);
-        return SceneKit.Inactive(prefab);
+        return prefab;
     }
 
     /// <summary>

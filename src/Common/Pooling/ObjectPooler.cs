@@ -69,6 +69,7 @@ namespace Common.Pooling
                 for (int i = 0; i < objectPoolItem.initAmount; i++)
                 {
                     GameObject tmpObj = Instantiate<GameObject>(objectPoolItem.poolItem);
+                    tmpObj.SetActive(false);
                     tmpList.Add(tmpObj);
                 }
                 pooler[keyIndex] = tmpList;
