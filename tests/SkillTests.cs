@@ -120,6 +120,16 @@ public class SkillTests : GameTest
         Assert.True(player.transform.position.x - x < 0.2f * 20);
         Assert.Equal(1, player.Rigid2D.gravityScale);
         Assert.True(player.PlayerInput.CanControl);
+        Assert.True(player.Stat.CanBeHit);
+
+        Press(0);
+        EngineLoop.Run(0.1f);
+        GameStateManager.SetGameState(GameState.REBORN);
+        EngineLoop.Run(0.1f);
+        Assert.Equal(1, player.Rigid2D.gravityScale);
+        Assert.True(player.PlayerInput.CanControl);
+        Assert.True(player.Stat.CanBeHit);
+        Assert.False(SceneKit.Get<SkillImpacter>(rush, "impacter").gameObject.activeSelf);
     }
 
     [Fact]

@@ -10,8 +10,12 @@ namespace Gameplay
         protected override void Awake()
         {
             base.Awake();
-            // Subscribes to a static event and never unsubscribes.
             GameStateManager.gameStateChanged += GameStateCallback;
+        }
+
+        void OnDestroy()
+        {
+            GameStateManager.gameStateChanged -= GameStateCallback;
         }
 
         protected override void OnTriggerSkill()

@@ -54,6 +54,11 @@ namespace Gameplay
             GameStateManager.gameStateChanged += GameStateCallback;
             InitTextStack();
         }
+
+        void OnDestroy()
+        {
+            GameStateManager.gameStateChanged -= GameStateCallback;
+        }
         
         void InitTextStack()
         {
@@ -165,9 +170,12 @@ namespace Gameplay
             base.SuddenInterruptSkill();
             fxRush.Stop();
             playerInput.IsSkillInUse(false, skillNumber);
-            // Stops Rush partway through, so its cleanup never runs. The caller restores gravity
-            // and input where needed.
+            // Stops Rush partway through, so what it changed is restored here.
             StopAllCoroutines();
+            impacter.SetActive(false);
+            playerComponents.Stat.CanBeHit = true;
+            playerComponents.PlayerMovement.SetNormalGravityMultiplier(1);
+            playerComponents.PlayerInput.SetLockControl(true);
             // Being interrupted gives back every charge.
             CurrentStack = maxStack;
         }

@@ -25,7 +25,7 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Skills subscribe without unsubscribing, so the event is cleared with the gameplay scene.
+        /// Hero6Rocket subscribes without unsubscribing, so the event is cleared with the gameplay scene.
         /// Characters kept across scenes subscribe again when the Gameplay scene loads.
         /// </summary>
         private void OnDestroy()

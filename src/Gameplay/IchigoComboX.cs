@@ -24,6 +24,11 @@ namespace Gameplay
             projectileX = Instantiate(projectileX);
             GameStateManager.gameStateChanged += GameStateManagerOnGameStateChanged;
         }
+
+        void OnDestroy()
+        {
+            GameStateManager.gameStateChanged -= GameStateManagerOnGameStateChanged;
+        }
         
          void GameStateManagerOnGameStateChanged(GameState gameState)
         {
