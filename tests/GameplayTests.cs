@@ -131,6 +131,7 @@ public class GameplayTests : GameTest
         var (keptBody, keptStat) = NewCharacter("Kept");
         Object.DontDestroyOnLoad(keptBody.gameObject);
         LoadGameplay();
+        Assert.Equal(new[] { GameState.START }, keptBody.States);
         keptBody.States.Clear();
         keptStat.States.Clear();
 

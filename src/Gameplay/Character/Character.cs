@@ -34,10 +34,11 @@ namespace Gameplay.Character
 
         protected virtual void SceneManagerOnSceneLoaded(Scene arg0, LoadSceneMode arg1)
         {
-            // Loading the scene named Gameplay subscribes to state changes. Any other scene
-            // unsubscribes and hides this object.
+            // Loading the scene named Gameplay subscribes to state changes, once even after Awake
+            // did. Any other scene unsubscribes and hides this object.
             if (string.Equals(arg0.name, "Gameplay"))
             {
+                GameStateManager.gameStateChanged -= this.OnGameStateChanged;
                 GameStateManager.gameStateChanged += this.OnGameStateChanged;
                 return;
             }
