@@ -21,6 +21,9 @@ namespace Gameplay
 		/// </summary>
 		public void MakeEffect ()
 		{
+			// An effect still playing is cut short, so its end does not hide this one.
+			image.DOKill ();
+			rectTrans.DOKill ();
 			image.enabled = true;
 			image.DOFade (1f, 0.2f).OnComplete (() => {
 				image.DOFade (0f, 1f).OnComplete (() => {

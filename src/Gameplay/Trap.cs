@@ -20,8 +20,7 @@ namespace Gameplay
         [SerializeField] private AudioSource sfxBroke;
 
         /// <summary>
-        /// Each serialized part is optional here, but OnDestroy reads trapBody without a null
-        /// check, so a trap without one fails on destroy.
+        /// Each serialized part is optional.
         /// </summary>
         protected virtual void Awake()
         {
@@ -79,7 +78,10 @@ namespace Gameplay
         protected virtual void OnDestroy()
         {
             SceneManager.sceneLoaded -= SceneManagerOnSceneLoaded;
-            DefinedImpactableObject.RemoveImpactableObject(trapBody.SoftBody);
+            if (trapBody != null)
+            {
+                DefinedImpactableObject.RemoveImpactableObject(trapBody.SoftBody);
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's core: tweens advanced by the engine's frames, eased OutQuad (DOTween's default), with OnComplete and Kill.
+// Stand-in for DOTween's core: tweens advanced by the engine's frames, eased OutQuad (DOTween's default), with OnComplete, Kill and DOKill.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,6 +38,18 @@ namespace DG.Tweening
             return tweener;
         }
 
+        /// <summary>Stops every running tween of the target, without completing it.</summary>
+        internal static void Kill(object target)
+        {
+            foreach (Tween tween in tweens)
+            {
+                if (tween.target == target)
+                {
+                    tween.isActive = false;
+                }
+            }
+        }
+
         private static void Update(float deltaTime)
         {
             // Tweens started by a callback during this pass wait for the next frame.
@@ -66,7 +78,7 @@ namespace DG.Tweening
         internal bool isActive = true;
         internal TweenCallback onComplete;
 
-        private readonly object target;
+        internal readonly object target;
         private readonly float duration;
         private readonly Func<Action<float>> begin;
         private Action<float> apply;

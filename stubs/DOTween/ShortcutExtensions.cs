@@ -1,4 +1,4 @@
-// Stand-in for DOTween's shortcut tweens on Transform, CanvasGroup and Image.
+// Stand-in for DOTween's shortcut tweens on Transform, CanvasGroup and Image, and DOKill.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -6,6 +6,11 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
+        public static void DOKill(this Component target)
+        {
+            DOTween.Kill(target);
+        }
+
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
             return DOTween.Play(target, duration, () =>

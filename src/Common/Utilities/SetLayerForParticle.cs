@@ -32,8 +32,11 @@ namespace Common.Utilities
             for (int i = 0; i < tran.childCount; i++)
             {
                 Transform child = tran.GetChild(i);
-                child.GetComponent<Renderer>().sortingOrder = sortingOrder - 1;
-                child.GetComponent<Renderer>().sortingLayerName = sortingLayerName;
+                if (child.GetComponent<Renderer>() != null)
+                {
+                    child.GetComponent<Renderer>().sortingOrder = sortingOrder - 1;
+                    child.GetComponent<Renderer>().sortingLayerName = sortingLayerName;
+                }
                 RefreshOrderLayer(child);
             }
         }

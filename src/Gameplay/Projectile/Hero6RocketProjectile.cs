@@ -50,8 +50,9 @@ namespace Gameplay.Projectile
                     break;
                 case ShotType.TargetDetected:
                     TargetMove();
-                    // The rocket explodes once it is within rangeToReachTarget.
-                    if (RangeToTarget() < rangeToReachTarget)
+                    // The rocket explodes once it is within rangeToReachTarget; TargetMove has
+                    // already exploded it when the target is lost.
+                    if (target != null && RangeToTarget() < rangeToReachTarget)
                     {
                         OnReachTarget();
                     }
@@ -121,6 +122,12 @@ namespace Gameplay.Projectile
             base.Launch(startPos, target, speed);
             targetFinder.SetActive(true);
             visual.gameObject.SetActive(true);
+            // Like the straight launch, undoes a previous explosion; the homing flight has no
+            // lifetime and ends at its target.
+            this.timeLife = float.PositiveInfinity;
+            this.enabled = true;
+            SetImpacterSize(originSize);
+            CancelInvoke(nameof(DisableObject));
             PlaySfxFire();
         }
 

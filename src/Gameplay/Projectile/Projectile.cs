@@ -123,8 +123,8 @@ namespace Gameplay.Projectile
         }
 
         /// <summary>
-        /// A homing shot leaves timeLife and the impacter as they were, and it has no lifetime
-        /// check. Velocity stays at its old value until the first TargetMove.
+        /// A homing shot leaves timeLife as it was, and it has no lifetime check. Velocity stays at
+        /// its old value until the first TargetMove.
         /// </summary>
         public virtual void Launch(Vector3 startPos, Transform target, float speed)
         {
@@ -134,6 +134,10 @@ namespace Gameplay.Projectile
             this.target = target;
             this.speed = speed;
             SetActive(true);
+            if(impacter != null)
+            {
+                impacter.SetActive(true);
+            }
         }
 
         public void SetActive(bool isActive)
