@@ -29,7 +29,7 @@ public class SpinDataManager
             // The binder limits what the file may instantiate; an unexpected type throws
             // SerializationException here and the load fails instead of building it.
             bf.Binder = new SpinDataBinder();
-            FileStream file = File.Open(filepath, FileMode.Open);
+            using FileStream file = File.Open(filepath, FileMode.Open);
             spinData = (SpinData)bf.Deserialize(file);
             file.Close();
         }

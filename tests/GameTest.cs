@@ -92,7 +92,7 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Statics a new process starts without: Singleton marks itself as quitting when destroyed, which a reset does,
+    /// Statics a new process starts without: Singleton marks itself as quitting when the game quits,
     /// and the store manager keeps the store it started.
     /// </summary>
     private static void ClearSingletons()

@@ -10,7 +10,7 @@ using Common.Utilities;
             public static void SaveDataToFile(SaveableClass saveClassData, string storageFile)
             {
                 BinaryFormatter bf = new BinaryFormatter ();
-                FileStream file = File.Open (Application.persistentDataPath + storageFile, File.Exists (Application.persistentDataPath + storageFile) ? FileMode.Open : FileMode.Create);
+                using FileStream file = File.Open (Application.persistentDataPath + storageFile, File.Exists (Application.persistentDataPath + storageFile) ? FileMode.Open : FileMode.Create);
                 bf.Serialize (file, saveClassData);
                 file.Close ();
             }
@@ -20,7 +20,7 @@ using Common.Utilities;
                 if (File.Exists (Application.persistentDataPath + storageFile)) {
                     T load;
                     BinaryFormatter bf = new BinaryFormatter ();
-                    FileStream file = File.Open (Application.persistentDataPath + storageFile, FileMode.Open);
+                    using FileStream file = File.Open (Application.persistentDataPath + storageFile, FileMode.Open);
                     load = bf.Deserialize (file) as T;
                     file.Close ();
                     return load;

@@ -45,7 +45,7 @@ namespace Common.Utilities
             }
         }
 
-        public void OnDestroy()
+        public void OnApplicationQuit()
         {
             applicationIsQuitting = true;
         }
