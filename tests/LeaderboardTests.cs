@@ -126,6 +126,37 @@ public class LeaderboardTests : GameTest
         Assert.Matches(@"^Time to reset : \d+h:\d+m:\d+s$", SceneKit.Get<Text>(panel, "resetTimeText").text);
     }
 
+    /// <summary>The rank events that the first page publishes when it shows the player, saved at rank 2, behind that many rivals.</summary>
+    private static List<string> RankEventsFromFirstPage(int rivalsAhead)
+    {
+        NewRun();
+        PlayGamesPlatform.StandInAddScore(Board, "local_player", "Player", 5000);
+        for (int i = 0; i < rivalsAhead; i++)
+        {
+            PlayGamesPlatform.StandInAddScore(Board, "p" + i, "Rival " + i, 9000 + i);
+        }
+        LoadWithSavedRank(DateTime.Now, DateTime.Now.AddDays(1));
+        var events = new List<string>();
+        MessageBroker.Default.Receive<LBEventUserRankUp>().Subscribe(_ => events.Add("up"));
+        MessageBroker.Default.Receive<LBEventUserRankDown>().Subscribe(_ => events.Add("down"));
+
+        MessageBroker.Default.Publish(new LBEventRequestRankData());
+
+        Assert.Equal(rivalsAhead + 1, Manager.GetUserRankData().Rank);
+        return events;
+    }
+
+    [Fact]
+    public void APageShowingThePlayerRisenOrFallenPublishesOneRankEventForEachWay()
+    {
+        List<string> risen = RankEventsFromFirstPage(0);
+        List<string> fallen = RankEventsFromFirstPage(2);
+
+        Assert.Single(risen);
+        Assert.Single(fallen);
+        Assert.NotEqual(risen[0], fallen[0]);
+    }
+
     [Fact]
     public void ARankIsPaidFromTheRewardTableOnlyAfterTheResetTimeAndOncePerDay()
     {

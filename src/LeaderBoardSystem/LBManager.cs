@@ -141,8 +141,8 @@ namespace LeaderBoardSystem
                     userData.playerRankDataPages[0] = @event.dataList;
                 }
 
-                // The user's own row in the page replaces the local record and is re-published as
-                // user rank data.
+                // The user's own row in the page is published as user rank data, to be compared
+                // with the local record, and then replaces it.
                 if (@event.isContainOwnUserData)
                 {
                     var userId = userData.userRankData.Id;
@@ -151,9 +151,9 @@ namespace LeaderBoardSystem
                     {
                         if (data.Id == userId)
                         {
+                            MessageBroker.Default.Publish(new LBEventOnGetUserRankData(data));
                             userData.userRankData = data;
                             userData.RecordTime = DateTime.Now.Ticks;
-                            MessageBroker.Default.Publish(new LBEventOnGetUserRankData(userData.userRankData));
                             Debug.Log("----- User Scoreeee: " + userData.userRankData.Score);
                             break;
                         }
