@@ -126,6 +126,25 @@ public class LeaderboardTests : GameTest
         Assert.Matches(@"^Time to reset : \d+h:\d+m:\d+s$", SceneKit.Get<Text>(panel, "resetTimeText").text);
     }
 
+    [Fact]
+    public void EachFurtherPageRequestLoadsTheNextPageUntilTheEnd()
+    {
+        for (int i = 1; i <= 60; i++)
+        {
+            PlayGamesPlatform.StandInAddScore(Board, "p" + i, "Rival " + i, 1000 * i);
+        }
+        LoadMain();
+        OpenLeaderBoard();
+        EngineLoop.Run(1f);
+        Assert.Equal(26, Manager.GetList(1)[0].Rank);
+
+        MessageBroker.Default.Publish(new LBEventRequestNextPageRankData());
+        Assert.Equal(new[] { 51, 61 }, new[] { Manager.GetList(1)[0].Rank, Manager.GetList(1).Last().Rank });
+
+        MessageBroker.Default.Publish(new LBEventRequestNextPageRankData());
+        Assert.Empty(Manager.GetList(1));
+    }
+
     /// <summary>The rank events that the first page publishes when it shows the player, saved at rank 2, behind that many rivals.</summary>
     private static List<string> RankEventsFromFirstPage(int rivalsAhead)
     {

@@ -207,6 +207,7 @@ namespace Publish
                 return;
             }
 
+            nextPageToken = data.NextPageToken;
 
             List<string> scoreIds = new List<string>();
             foreach (var item in data.Scores)
