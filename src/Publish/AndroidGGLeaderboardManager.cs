@@ -257,12 +257,9 @@ namespace Publish
             }
 
             currentData = data;
-            // Keeps any older token if the new result has none, so a later next-page request can
-            // reuse a stale token.
-            if (currentData.NextPageToken != null)
-            {
-                nextPageToken = currentData.NextPageToken;
-            }
+            // A result with no further pages clears the token, so no next page of an older query
+            // is loaded.
+            nextPageToken = currentData.NextPageToken;
 
             List<string> scoreIds = new List<string>();
             foreach (var item in data.Scores)
