@@ -62,16 +62,19 @@ namespace UI
 			}
 			SetUpRewardVision ();
 			
-			IronSourceEvents.onRewardedVideoAdClosedEvent += RewardedVideoAdClosedEvent;
+			IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
 			IronSourceEvents.onRewardedVideoAvailabilityChangedEvent += RewardedVideoAvailabilityChangedEvent;
 		}
 
 		private void RewardedVideoAvailabilityChangedEvent(bool canShowAd) {
 		}
 		
-		private void RewardedVideoAdClosedEvent() {
-			// Grants double the current reward whenever any rewarded video closes while this
-			// object exists.
+		private void RewardedVideoAdRewardedEvent(IronSourcePlacement placement) {
+			// Grants double the current reward only when the video this panel showed was watched
+			// to its end.
+			if (placement.getPlacementName () != "DailyReward") {
+				return;
+			}
 			GetDailyReward (2);
 			// Firebase
 			FirebaseAnalytics.LogEvent ("watch_vod", "source", "DailyRewardx2");
@@ -214,7 +217,7 @@ namespace UI
 
 		void OnDestroy ()
 		{
-			IronSourceEvents.onRewardedVideoAdClosedEvent -= RewardedVideoAdClosedEvent;
+			IronSourceEvents.onRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
 			IronSourceEvents.onRewardedVideoAvailabilityChangedEvent -= RewardedVideoAvailabilityChangedEvent;
 		}
 
