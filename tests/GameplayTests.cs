@@ -60,11 +60,14 @@ public class GameplayTests : GameTest
         Open<CanvasMainMenu>(EMenuCanvas.MAINMENU);
 
         CanvasController.Instance.LoadGameplay();
-        EngineLoop.Run(5f);
+        EngineLoop.Run(3.95f);
+        var loadingImage = SceneKit.Get<Image>(Object.FindObjectOfType<ScreenCover>().transform.Find("Loading Cover").GetComponent<LoadingCover>(), "loadingImage");
+        Assert.Equal("Loading Hero 6", loadingImage.sprite.name);
+        EngineLoop.Run(1.05f);
 
         Assert.Equal(GameScene.GAMEPLAY, SceneManager.GetActiveScene().name);
         Assert.Same(gameInit, Object.FindObjectOfType<GameInit>());
-        Assert.Equal("Loading Hero 6", SceneKit.Get<Image>(Object.FindObjectOfType<ScreenCover>().transform.Find("Loading Cover").GetComponent<LoadingCover>(), "loadingImage").sprite.name);
+        Assert.Null(loadingImage.sprite);
         Assert.Equal(Data.GetCharacterData(5).Health + 1, ((Stat)Player.Stat).CurrentHealth);
         Assert.Equal(1.15f + Data.GetCharacterData(5).GoldBonus, ScriptableObjectData.MainCharacterData.GoldBonusFactor, 3);
         Assert.Equal("Hero 6 Skill 2", Object.FindObjectOfType<GameplayCanvasController>().transform.Find("Skill Button 2/Icon").GetComponent<Image>().sprite.name);

@@ -177,6 +177,8 @@ public class MainMenuTests : GameTest
         Assert.True(ApplicationHandler.IsAllowBack);
 
         int loads = 0;
+        var loadingImage = SceneKit.Get<Image>(Object.FindObjectOfType<ScreenCover>().transform.Find("Loading Cover").GetComponent<LoadingCover>(), "loadingImage");
+        Sprite defaultImage = loadingImage.sprite = Resources.Load<Sprite>("Loading Image/Loading Default");
         ScreenCover.ShowLoading(() => loads++);
         var fade = Object.FindObjectOfType<LoadingCover>().GetComponentInChildren<CanvasGroup>();
         EngineLoop.Run(0.3f);
@@ -186,6 +188,7 @@ public class MainMenuTests : GameTest
         EngineLoop.Run(0.6f);
         Assert.Equal(0f, fade.alpha);
         Assert.Null(Object.FindObjectOfType<LoadingCover>());
+        Assert.Same(defaultImage, loadingImage.sprite);
 
         var cover = SceneKit.Get<Canvas>(Object.FindObjectOfType<ScreenCover>(), "coverCanvas");
         RectTransform first = SceneKit.UiNode("First", null).GetComponent<RectTransform>();

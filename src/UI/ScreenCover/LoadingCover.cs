@@ -29,6 +29,7 @@ namespace UI.ScreenCover
 		private IEnumerator DoLoadingFadeEffect(Action action, int loadingTextureId = -1)
 		{
 			Sprite loadingTexture = null;
+			Sprite defaultTexture = loadingImage.sprite;
 
 			// Any positive id loads the current hero's image; the id's value itself is not used
 			// for the path.
@@ -55,11 +56,11 @@ namespace UI.ScreenCover
 			canvasGroup.DOFade(0.0f, fadeDuration).OnComplete(() =>
 			{
 				gameObject.SetActive(false);
-				// Only the default (negative id) case clears the sprite and unloads
+				// Only the hero (positive id) case puts the default sprite back and unloads
 				// loadingTexture.
-				if (loadingTextureId < 0)
+				if (loadingTextureId > 0)
 				{
-					loadingImage.sprite = null;
+					loadingImage.sprite = defaultTexture;
 					Resources.UnloadAsset(loadingTexture);
 				}
 			});
