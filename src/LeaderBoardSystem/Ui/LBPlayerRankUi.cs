@@ -26,6 +26,7 @@ namespace LeaderBoardSystem.Ui
         private List<Sprite> rankIconSprites;
         
         private Texture2D avatarTexture;
+        private Sprite avatarSprite;
         private LBPlayerData playerRankData;
         private IEnumerator loadAvatarEnumerator;
 
@@ -108,10 +109,13 @@ namespace LeaderBoardSystem.Ui
 
                 if (www.error == null)
                 {
+                    // The avatar this row made before goes before the new one replaces it.
+                    Destroy(avatarTexture);
+                    Destroy(avatarSprite);
                     avatarTexture = www.texture;
                     // Pivot at the centre and 100 pixels per unit; the sprite covers the whole
                     // downloaded texture.
-                    userIcon.sprite = Sprite.Create(avatarTexture, new Rect(0, 0, avatarTexture.width, avatarTexture.height),
+                    userIcon.sprite = avatarSprite = Sprite.Create(avatarTexture, new Rect(0, 0, avatarTexture.width, avatarTexture.height),
                         new Vector2(0.5f,0.5f), 100);
                 }
                 else
