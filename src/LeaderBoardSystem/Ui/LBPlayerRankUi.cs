@@ -27,6 +27,7 @@ namespace LeaderBoardSystem.Ui
         
         private Texture2D avatarTexture;
         private Sprite avatarSprite;
+        private WWW avatarRequest;
         private LBPlayerData playerRankData;
         private IEnumerator loadAvatarEnumerator;
 
@@ -61,6 +62,7 @@ namespace LeaderBoardSystem.Ui
             if (loadAvatarEnumerator != null)
             {
                 StopCoroutine(loadAvatarEnumerator);
+                avatarRequest?.Dispose();
             }
 
             loadAvatarEnumerator = LoadAvatar();
@@ -91,6 +93,7 @@ namespace LeaderBoardSystem.Ui
             if (loadAvatarEnumerator != null)
             {
                 StopCoroutine(loadAvatarEnumerator);
+                avatarRequest?.Dispose();
             }
         }
 
@@ -101,7 +104,7 @@ namespace LeaderBoardSystem.Ui
             if (playerRankData != null && !String.IsNullOrEmpty(playerRankData.AvatarUrl))
             {
                 //load avatar
-                WWW www = new WWW(playerRankData.AvatarUrl);
+                WWW www = avatarRequest = new WWW(playerRankData.AvatarUrl);
                 while (!www.isDone)
                 {
                     yield return null;   
@@ -123,6 +126,7 @@ namespace LeaderBoardSystem.Ui
                     userIcon.sprite = defaultAvatar;
                     Debug.Log("Error downloading image: " + www.error);
                 }
+                www.Dispose();
             }
             else
             {
