@@ -180,19 +180,19 @@ public class ScreenCover : MonoBehaviour
 			if (stackLayer.Contains(uiElementTransform))
 			{
 				stackLayer.Remove(uiElementTransform);
+			}
 
-				// This process helps the cover can cover over correctly after some instanced being removed
-				if (stackLayer.Count > 0)
-				{
-					// Reshows the new top popup so the cover moves just under it; the alpha is
-					// fixed at 230 rather than that popup's original value.
-					ShowUIWithCoverHandler(new UiElementShowUp(stackLayer[stackLayer.Count - 1], true, true, 230f));
-				}
-				else
-				{
-					// Hide the cover canvas
-					coverCanvas.enabled = false;
-				}
+			// This process helps the cover can cover over correctly after some instanced being removed
+			if (stackLayer.Count > 0)
+			{
+				// Reshows the new top popup so the cover moves just under it; the alpha is
+				// fixed at 230 rather than that popup's original value.
+				ShowUIWithCoverHandler(new UiElementShowUp(stackLayer[stackLayer.Count - 1], true, true, 230f));
+			}
+			else
+			{
+				// Hide the cover canvas
+				coverCanvas.enabled = false;
 			}
 		}
 	}

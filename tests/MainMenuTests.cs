@@ -203,5 +203,11 @@ public class MainMenuTests : GameTest
         Assert.Equal(1, cover.sortingOrder);
         ScreenCover.ShowUiElement(new UiElementShowUp(first, false));
         Assert.False(cover.enabled);
+
+        // A popup shown outside the stack takes the cover away when it hides.
+        ScreenCover.ShowUiElement(new UiElementShowUp(second, true, false));
+        Assert.Equal(99, cover.sortingOrder);
+        ScreenCover.ShowUiElement(new UiElementShowUp(second, false, false));
+        Assert.False(cover.enabled);
     }
 }
