@@ -48,8 +48,8 @@ namespace UIControlder
 
             if (_gridLayout.constraint == GridLayoutGroup.Constraint.FixedRowCount)  //Fix line count -> Calculate column count
             {
-                // For example, 7 children in 2 fixed rows gives 7 / 2 + 1 = 4 columns.
-                columnCount = (lineCount / _gridLayout.constraintCount) + 1;
+                // For example, 7 children in 2 fixed rows gives ceil(7 / 2) = 4 columns.
+                columnCount = (int)Math.Ceiling((float)lineCount / _gridLayout.constraintCount);
             }
 
             // Calculate width
