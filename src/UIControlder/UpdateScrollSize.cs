@@ -92,7 +92,7 @@ namespace UIControlder
             float cellSizeHeight = _gridLayout.cellSize.y;
 
             // Get childrent Count
-            int childrentCount = _containerRectTransform.ActiveChildCount();
+            int childrentCount = transform.ActiveChildCount();
 
             // plusLine adds one empty line after the last row. For example, 10 children in 4
             // columns gives 3 + 1 = 4 lines; with cell 100 and spacing 20 the height is 480.
