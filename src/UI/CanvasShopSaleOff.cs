@@ -144,6 +144,11 @@ namespace UI
 		{
 			// With no sale items left, the panel is destroyed instead of opened.
 			if (listSaleItem.Count > 0) {
+				// Hides whichever pack showed when it closed and starts again from the first.
+				foreach (GameObject saleItem in listSaleItem) {
+					saleItem.SetActive (false);
+				}
+				currentItemIndex = 0;
 				listSaleItem [0].SetActive (true);
 				onSymbol.position = listOffSymbol [0].position;
 				GetComponent<Animator> ().SetTrigger ("Open");
