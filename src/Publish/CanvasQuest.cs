@@ -393,7 +393,7 @@ namespace Publish
 
             SoundManager.Instance.MakeSFXUISound(2);
 
-            AnalyticsManager.SendEvent("Finish Daily Quest", "On Click", "Quest " + GameInit.Instance.DailyQuestManager.DailyQuestData.CurrentDailyQuestID);
+            AnalyticsManager.SendEvent("Finish Daily Quest", "On Click", "Quest " + currentDailyQuestID);
         }
 
         bool CheckForNewDay()
