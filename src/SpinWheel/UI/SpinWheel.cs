@@ -271,6 +271,9 @@ namespace SpinWheel.UI
                 timer += Time.deltaTime;
                 yield return null;
             }
+            // Full progress is drawn once the timer has passed the duration.
+            endAngle = curve.Evaluate(1f) * angle;
+            spineRect.localEulerAngles = new Vector3(0, 0, endAngle + startAngle);
 
             spinning = false;
             ApplicationHandler.IsAllowBack = true;
