@@ -88,11 +88,11 @@ public class MoreGame : MonoBehaviour
         }
         catch (System.Exception)
         { }
-        if (launchIntent == null)
-            return false;
         up.Dispose();
         ca.Dispose();
         packageManager.Dispose();
+        if (launchIntent == null)
+            return false;
         launchIntent.Dispose();
         return true;
     }
