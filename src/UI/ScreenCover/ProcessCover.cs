@@ -18,7 +18,8 @@ namespace UI.ScreenCover
 			{
 				dotCount = 0;
 				// Dot animation updates once a second, cycling "", ".", "..", "..." via dotCount
-				// modulo 4.
+				// modulo 4; a repeat still running from an earlier enable is cancelled first.
+				CancelInvoke(Dynamic_Message);
 				InvokeRepeating(Dynamic_Message, 1.0f, 1.0f);
 			}
 			else
