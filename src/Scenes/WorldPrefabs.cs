@@ -4,9 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The obstacles and enemy pieces of the gameplay world, as prefab assets: the sword and javelin traps the stuff
-/// generator pools, the projectile boss 5 fires and the bomb of boss 3. The traps are active templates, as prefabs
-/// are saved: ObjectPooler switches off the copies it makes up front. The boss pieces are inactive templates, so
-/// their copies wait until they are fired.
+/// generator pools, the projectile boss 5 fires and the bomb of boss 3. The traps are active templates (ObjectPooler
+/// switches off the copies it makes up front); the boss pieces are inactive, so their copies wait until fired.
 /// </summary>
 public static class WorldPrefabs
 {

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's core: tweens advanced by the engine's frames, eased OutQuad (DOTween's default), with OnComplete, Kill and DOKill.
+// Stand-in for DOTween's core: tweens advanced by the engine's frames, eased OutQuad (DOTween's default), with OnComplete and Kill.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
