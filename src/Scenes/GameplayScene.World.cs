@@ -72,7 +72,7 @@ public static partial class GameplayScene
         GameObject panel = SceneKit.UiNode("Portal Panel", portal.transform);
         var canvas = panel.AddComponent<Canvas>();
         canvas.overrideSorting = true;
-        canvas.sortingLayerName = "Main";
+        canvas.sortingLayerName = GameLayer.MAIN;
         canvas.sortingOrder = 5;
         GameObject particles = SceneKit.Node("Portal Particles", panel.transform);
         SceneKit.Set(particles.AddComponent<SetLayerForParticle>(), "panel", panel);
