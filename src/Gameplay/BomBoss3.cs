@@ -51,7 +51,7 @@ namespace Gameplay
             // disable and turns the object off at once.
             if (IsOutofView())
             {
-                CancelInvoke("DisableObject");
+                CancelInvoke(MethodName.disableObject);
                 DisableObject();
             }
         }
@@ -89,7 +89,7 @@ namespace Gameplay
             rigid2D.velocity = Vector2.zero;
             ComponentCacher.Instance.CamFollow.ShakeOnHit();
             fxExplose.Play();
-            Invoke("DisableObject", 2);
+            Invoke(MethodName.disableObject, 2);
         }
 
         private void DisableObject()

@@ -14,7 +14,7 @@ namespace Gameplay
         {
             trailRenderer = GetComponent<TrailRenderer>();
             // Puts the trail on the Main sorting layer at the configured order, once at Start.
-            trailRenderer.sortingLayerName = "Main";
+            trailRenderer.sortingLayerName = GameLayer.MAIN;
             trailRenderer.sortingOrder = sortingOrder;
 
         }
