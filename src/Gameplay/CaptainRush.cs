@@ -137,7 +137,7 @@ namespace Gameplay
             playerComponents.PlayerMovement.SetNormalGravityMultiplier(0);
             playerComponents.PlayerInput.SetLockControl(false);
             fxRush.Play();
-            ain.SetTrigger(HashAnim.skill2HashAnim);
+            anim.SetTrigger(HashAnim.skill2HashAnim);
             // A local copy, so the serialized distance stays unchanged between dashes.
             float distance = this.distance;
             playerComponents.PlayerMovement.Velocity = new Vector2(playerComponents.PlayerMovement.currentSpeed, 0);

@@ -26,7 +26,7 @@ namespace Gameplay
         protected PlayerComponents playerComponents;
         protected PlayerInput playerInput;
         protected StickmanController stickmanController;
-        protected Animator ain;
+        protected Animator anim;
 
         protected bool isReady = true;
         protected float duration;
@@ -43,7 +43,7 @@ namespace Gameplay
             playerComponents = GetComponent<PlayerComponents>();
             playerInput = GetComponent<PlayerInput>();
             stickmanController = GetComponent<StickmanController>();
-            ain = playerComponents.PlayerAnimator;
+            anim = playerComponents.PlayerAnimator;
         }
 
         /// <summary>

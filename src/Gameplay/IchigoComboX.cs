@@ -74,7 +74,7 @@ namespace Gameplay
                 ShowCooldownUI();
                 playerInput.IsSkillInUse(true, skillNumber);
                 playerComponents.PlayerController.CurrentState = playerComponents.PlayerController.noneState;
-                ain.SetTrigger(HashAnim.skill1HashAnim);
+                anim.SetTrigger(HashAnim.skill1HashAnim);
                 // Zero gravity with no vertical velocity holds the player at the same height while
                 // casting.
                 playerComponents.PlayerMovement.SetNormalGravityMultiplier(0);

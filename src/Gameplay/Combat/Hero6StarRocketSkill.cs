@@ -75,7 +75,7 @@ namespace Gameplay.Combat
                 // Puts the controller in its none state so the skill animation can play without
                 // being overridden.
                 stickmanController.CurrentState = stickmanController.noneState;
-                ain.SetTrigger(HashAnim.skill2HashAnim);
+                anim.SetTrigger(HashAnim.skill2HashAnim);
             }
             else
             {
