@@ -12,13 +12,13 @@ namespace Gameplay
 
         static Dictionary<Collider2D, Combat.IImpactableObject> impactableDictionary =
             new Dictionary<Collider2D, Combat.IImpactableObject>();
-        public static void DefineImpactableObject(Collider2D softBody, Combat.IImpactableObject obj)
+        public static void DefineImpactableObject(Collider2D softBody, Combat.IImpactableObject impactable)
         {
             // The first registration wins. A later call with the same collider keeps the existing
             // owner.
             if (!impactableDictionary.ContainsKey(softBody))
             {
-                impactableDictionary[softBody] = obj;
+                impactableDictionary[softBody] = impactable;
             }
 
         }

@@ -71,15 +71,15 @@ namespace Gameplay
 
         void LaunchProjectile()
         {
-            GameObject ob = GetProjectile();
-            if (ob != null)
+            GameObject projectileGO = GetProjectile();
+            if (projectileGO != null)
             {
-                var script = ob.GetComponent<Projectile.Projectile>();
-                if (script != null)
+                var projectile = projectileGO.GetComponent<Projectile.Projectile>();
+                if (projectile != null)
                 {
                     // Projectile speed scales with the player's current run speed. For example,
                     // speed 5 with a multiplier of 2 gives 10.
-                    script.Launch(launchPos.position, Vector2.right,
+                    projectile.Launch(launchPos.position, Vector2.right,
                         playerComponents.PlayerMovement.currentSpeed * speedMultiplier, timeLife);
                 }
             }
@@ -99,9 +99,9 @@ namespace Gameplay
                 }
             }
 
-            GameObject ob = Instantiate(projectilePrefab);
-            projectilePool.Add(ob);
-            return ob;
+            GameObject newProjectileGO = Instantiate(projectilePrefab);
+            projectilePool.Add(newProjectileGO);
+            return newProjectileGO;
         }
 
         protected override void PlayMainSound()

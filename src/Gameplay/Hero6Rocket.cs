@@ -52,14 +52,14 @@ namespace Gameplay
         /// </summary>
         void OnRocketLaunch()
         {
-            GameObject ob = GetProjectile();
-            if (ob != null)
+            GameObject projectileGO = GetProjectile();
+            if (projectileGO != null)
             {
-                var script = ob.GetComponent<Projectile.Hero6RocketProjectile>();
-                if (script != null)
+                var projectile = projectileGO.GetComponent<Projectile.Hero6RocketProjectile>();
+                if (projectile != null)
                 {
                     float speed = playerComponents.PlayerMovement.currentSpeed * speedMultiplier;
-                    script.Launch(launchPos.position, Vector2.right, speed, timeLife);
+                    projectile.Launch(launchPos.position, Vector2.right, speed, timeLife);
                 }
             }
         }
@@ -84,9 +84,9 @@ namespace Gameplay
                 }
             }
 
-            GameObject ob = Instantiate(projectilePrefab);
-            projectilePool.Add(ob);
-            return ob;
+            GameObject newProjectileGO = Instantiate(projectilePrefab);
+            projectilePool.Add(newProjectileGO);
+            return newProjectileGO;
         }
     }
 }

@@ -47,7 +47,7 @@ namespace Gameplay
             SceneManager.sceneLoaded += SceneManagerOnSceneLoaded;
         }
 
-        private void SceneManagerOnSceneLoaded(Scene arg0, LoadSceneMode loadSceneMode)
+        private void SceneManagerOnSceneLoaded(Scene scene, LoadSceneMode loadSceneMode)
         {
             if (gameObject.activeInHierarchy)
             {
