@@ -27,8 +27,7 @@ namespace Gameplay
             GenerateTigerHead();
             for (int i = 0; i < listTigerHead.Count; i++)
             {
-                IEnumerator routine = null;
-                listHeadCoroutine.Add(routine);
+                listHeadCoroutine.Add(null);
             }
         }
 
@@ -67,7 +66,7 @@ namespace Gameplay
             // of the camera, wherever the camera has moved.
             while (head.position.x < camTrans.position.x + 10f)
             {
-                head.Translate((Vector3)(Vector2.right * speed * Time.deltaTime));
+                head.Translate(Vector2.right * speed * Time.deltaTime);
                 yield return null;
             }
             head.gameObject.SetActive(false);
