@@ -85,7 +85,7 @@ namespace Gameplay
 
         public override void MakeDamage()
         {
-            // Only switches the impacter on. The shown code never switches it off.
+            // Only switches the impacter on. Nothing switches it off again.
             impacter.SetActive(true);
         }
 

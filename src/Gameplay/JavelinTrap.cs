@@ -48,7 +48,7 @@ namespace Gameplay
 
         private void DeactiveOnPassScreen()
         {
-            // Hidden once it falls outCameraOffset behind the camera's x; deactivation re-arms it
+            // Hidden once it falls outScreenOffset behind the camera's x; deactivation re-arms it
             // through OnEnable.
             if (trans.position.x < ComponentCacher.CameraTrans.position.x - ComponentCacher.outScreenOffset)
             {
