@@ -32,11 +32,11 @@ namespace Gameplay.Character
             GameStateManager.gameStateChanged += OnGameStateChanged;
         }
 
-        protected virtual void SceneManagerOnSceneLoaded(Scene arg0, LoadSceneMode arg1)
+        protected virtual void SceneManagerOnSceneLoaded(Scene scene, LoadSceneMode loadSceneMode)
         {
             // Loading the scene named Gameplay subscribes to state changes, once even after Awake
             // did. Any other scene unsubscribes and hides this object.
-            if (string.Equals(arg0.name, "Gameplay"))
+            if (string.Equals(scene.name, "Gameplay"))
             {
                 GameStateManager.gameStateChanged -= this.OnGameStateChanged;
                 GameStateManager.gameStateChanged += this.OnGameStateChanged;
