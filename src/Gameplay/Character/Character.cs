@@ -36,7 +36,7 @@ namespace Gameplay.Character
         {
             // Loading the scene named Gameplay subscribes to state changes, once even after Awake
             // did. Any other scene unsubscribes and hides this object.
-            if (string.Equals(scene.name, "Gameplay"))
+            if (string.Equals(scene.name, GameScene.GAMEPLAY))
             {
                 GameStateManager.gameStateChanged -= this.OnGameStateChanged;
                 GameStateManager.gameStateChanged += this.OnGameStateChanged;
