@@ -83,7 +83,7 @@ namespace Common.Pooling
             int keyIndex = objectPoolItem.poolItem.GetInstanceID();
             if (pooler.ContainsKey(keyIndex))
             {
-                List<GameObject> objects = (List<GameObject>)pooler[keyIndex];
+                List<GameObject> objects = pooler[keyIndex];
                 foreach (GameObject pooledObject in objects)
                 {
                     if (!pooledObject.activeInHierarchy)
