@@ -42,14 +42,14 @@ namespace Common.Pooling
 
         GameObject CreateMoreInstance(ObjectPoolItem objectPoolItem)
         {
-            List<GameObject> tmpList = new List<GameObject>();
+            List<GameObject> objects = new List<GameObject>();
             int keyIndex = objectPoolItem.poolItem.GetInstanceID();
-            if (pooler.TryGetValue(keyIndex, out tmpList))
+            if (pooler.TryGetValue(keyIndex, out objects))
             {
-                GameObject tmpObj = Instantiate<GameObject>(objectPoolItem.poolItem);
-                tmpList.Add(tmpObj);
-                pooler[keyIndex] = tmpList;
-                return tmpObj;
+                GameObject newObject = Instantiate<GameObject>(objectPoolItem.poolItem);
+                objects.Add(newObject);
+                pooler[keyIndex] = objects;
+                return newObject;
             }
             else
             {
@@ -65,14 +65,14 @@ namespace Common.Pooling
             if (!pooler.ContainsKey(keyIndex))
             {
 
-                List<GameObject> tmpList = new List<GameObject>();
+                List<GameObject> objects = new List<GameObject>();
                 for (int i = 0; i < objectPoolItem.initAmount; i++)
                 {
-                    GameObject tmpObj = Instantiate<GameObject>(objectPoolItem.poolItem);
-                    tmpObj.SetActive(false);
-                    tmpList.Add(tmpObj);
+                    GameObject newObject = Instantiate<GameObject>(objectPoolItem.poolItem);
+                    newObject.SetActive(false);
+                    objects.Add(newObject);
                 }
-                pooler[keyIndex] = tmpList;
+                pooler[keyIndex] = objects;
             }
 
             return GetPooledObject(objectPoolItem);
