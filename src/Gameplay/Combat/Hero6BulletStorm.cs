@@ -90,8 +90,8 @@ namespace Gameplay.Combat
                 }
             }
 
-            GameObject ob = Instantiate(bulletPrefab);
-            var newScript = ob.GetComponent<Projectile.Projectile>();
+            GameObject bullet = Instantiate(bulletPrefab);
+            var newScript = bullet.GetComponent<Projectile.Projectile>();
             bulletPool.Add(newScript);
             return newScript;
         }
@@ -106,8 +106,8 @@ namespace Gameplay.Combat
                 }
             }
 
-            GameObject ob = Instantiate(impactorPrefab);
-            var newScript = ob.GetComponent<Projectile.Hero6StormImpactor>();
+            GameObject impactor = Instantiate(impactorPrefab);
+            var newScript = impactor.GetComponent<Projectile.Hero6StormImpactor>();
             impactorPool.Add(newScript);
             return newScript;
         }

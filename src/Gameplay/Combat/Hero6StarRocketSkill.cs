@@ -112,8 +112,8 @@ namespace Gameplay.Combat
                 }
             }
 
-            GameObject ob = Instantiate(starRocketPrefab);
-            var newScript = ob.GetComponent<Projectile.StarRocketProjectile>();
+            GameObject rocket = Instantiate(starRocketPrefab);
+            var newScript = rocket.GetComponent<Projectile.StarRocketProjectile>();
             starRocketPool.Add(newScript);
             // Subscribed only when the rocket is created, so reused rockets never add a second
             // handler.
@@ -153,8 +153,8 @@ namespace Gameplay.Combat
                 }
             }
 
-            GameObject ob = Instantiate(rocketFragmentPrefab);
-            var newScript = ob.GetComponent<Projectile.StarRocketFragment>();
+            GameObject fragment = Instantiate(rocketFragmentPrefab);
+            var newScript = fragment.GetComponent<Projectile.StarRocketFragment>();
             fragmentPool.Add(newScript);
             return newScript;
         }
