@@ -9,7 +9,7 @@ public class AutoDisableGameObject : MonoBehaviour {
     {
         if (delayDisable > 0)
         {
-            Invoke("DisableObject", delayDisable);
+            Invoke(MethodName.disableObject, delayDisable);
         }
     }
 

@@ -21,7 +21,7 @@ public class GameSettingData
 				this.vibrateOn = true;
 				this.engOn = true;
 
-				this.currentLanguage = "ENG";
+				this.currentLanguage = SoundManager.ENGLISH;
 
 				this.gameRated = false;
 		}

@@ -10,7 +10,7 @@ public static class HashAnim
     /// </summary>
     public const string showCanvas = "ShowCanvas";
 
-    public static readonly int hashShowCanvas = Animator.StringToHash("ShowCanvas");
+    public static readonly int hashShowCanvas = Animator.StringToHash(showCanvas);
     public static readonly int hashHideCanvas = Animator.StringToHash("HideCanvas");
 
     // Triggers

@@ -66,7 +66,7 @@ public class ScreenCover : MonoBehaviour
 		lastUnstackCanvas = null;
 		stackLayer.Clear();
 		DisableCoverCanvas();
-		canvas.sortingLayerName = "Overlay";
+		canvas.sortingLayerName = GameLayer.OVERLAY;
 	}
 
 	#region API
@@ -137,7 +137,7 @@ public class ScreenCover : MonoBehaviour
 
 			instanceCanvas.pixelPerfect = false;
 			instanceCanvas.overrideSorting = true;
-			instanceCanvas.sortingLayerName = "UI";
+			instanceCanvas.sortingLayerName = GameLayer.UI;
 
 			if (@event.isStackLayer)
 			{
@@ -163,7 +163,7 @@ public class ScreenCover : MonoBehaviour
 			// Adjust cover in front of instance
 			coverCanvas.sortingOrder = (instanceCanvas.sortingOrder) - 1;
 			coverCanvas.enabled = true;
-			coverCanvas.sortingLayerName = "UI";
+			coverCanvas.sortingLayerName = GameLayer.UI;
 		}
 		else
 		{
@@ -201,7 +201,7 @@ public class ScreenCover : MonoBehaviour
 	{
 		coverPanel.color = new Color32(0, 0, 0, (byte)(isDark? 225 : 0));
 		coverCanvas.enabled = true;
-		coverCanvas.sortingLayerName = "UI";
+		coverCanvas.sortingLayerName = GameLayer.UI;
 		// Order 1000 puts the blocking cover above every popup layer set here.
 		coverCanvas.sortingOrder = 1000;
 	}
