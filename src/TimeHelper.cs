@@ -14,12 +14,12 @@ public class TimeHelper
 
 	public static long GetCurrentTimeInMilisecond ()
 	{
-		return DateTime.Now.Ticks/10000;
+		return DateTime.Now.Ticks/TimeSpan.TicksPerMillisecond;
 	}
 
 	public static long MinutesToTicks (int minutes)
 	{
-		return minutes * 600000000L;
+		return minutes * OneMinute;
 	}
 
 	public static long GetDiffTimeFromNowInMilisecond (long time)
