@@ -28,8 +28,8 @@ public class GameInit : MonoBehaviour
         {
             if (instance == null)
             {
-                GameObject res = Resources.Load<GameObject>(GAME_INIT_PATH);
-                GameObject go = Instantiate(res);
+                GameObject prefab = Resources.Load<GameObject>(GAME_INIT_PATH);
+                GameObject go = Instantiate(prefab);
                 instance = go.GetComponent<GameInit>();
             }
 

@@ -66,19 +66,19 @@ public class MoreGame : MonoBehaviour
 
     public bool isInternetConnection()
     {
-        bool net = true;
+        bool isConnected = true;
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            net = false;
+            isConnected = false;
         }
-        return net;
+        return isConnected;
     }
     public bool isAppInstalled(string packagename)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         AndroidJavaObject launchIntent = null;
         try
         {
@@ -88,8 +88,8 @@ public class MoreGame : MonoBehaviour
         }
         catch (System.Exception)
         { }
-        up.Dispose();
-        ca.Dispose();
+        unityPlayer.Dispose();
+        currentActivity.Dispose();
         packageManager.Dispose();
         if (launchIntent == null)
             return false;

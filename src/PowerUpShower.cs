@@ -31,11 +31,11 @@ public class PowerUpShower : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        Singleton<EventDispatcher>.Instance.AddListener<PowerUpChangedEvent>(this.Handler);
+        Singleton<EventDispatcher>.Instance.AddListener<PowerUpChangedEvent>(this.OnPowerUpChanged);
         this.ShowOwnedPowerUp();
     }
 
-    private void Handler(PowerUpChangedEvent @event)
+    private void OnPowerUpChanged(PowerUpChangedEvent @event)
     {
         // This check comes before the power-up match, so a view-only event refreshes every
         // counter.
@@ -65,6 +65,6 @@ public class PowerUpShower : MonoBehaviour
 
     private void OnDisable()
     {
-        Singleton<EventDispatcher>.Instance.RemoveListener<PowerUpChangedEvent>(this.Handler);
+        Singleton<EventDispatcher>.Instance.RemoveListener<PowerUpChangedEvent>(this.OnPowerUpChanged);
     }
 }

@@ -97,7 +97,7 @@ public class ScreenCover : MonoBehaviour
 		loadingCover.ShowLoadingImage(action, loadingTextureId);
 	}
 
-	private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
+	private void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
 	{
 		OnEnable();
 	}
