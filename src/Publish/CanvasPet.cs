@@ -540,23 +540,23 @@ namespace Publish
             {
                 case EPetMaterial.HEADSTONE:
                     GameInit.Instance.GameDataManager.PlayerInGameAsset.HeadstoneMaterial += value;
-                    PresentMaterialAsset(1);
+                    PresentMaterialAsset((int)EPetName.HEADSTONE);
                     break;
                 case EPetMaterial.DOGBONE:
                     GameInit.Instance.GameDataManager.PlayerInGameAsset.DogBoneMaterial += value;
-                    PresentMaterialAsset(2);
+                    PresentMaterialAsset((int)EPetName.DOG);
                     break;
                 case EPetMaterial.HOTDOG:
                     GameInit.Instance.GameDataManager.PlayerInGameAsset.HotdogMaterial += value;
-                    PresentMaterialAsset(3);
+                    PresentMaterialAsset((int)EPetName.HOTDOG);
                     break;
                 case EPetMaterial.FIRETAIL:
                     GameInit.Instance.GameDataManager.PlayerInGameAsset.FireTailMaterial += value;
-                    PresentMaterialAsset(4);
+                    PresentMaterialAsset((int)EPetName.FIRETAIL);
                     break;
                 case EPetMaterial.ICESTONE:
                     GameInit.Instance.GameDataManager.PlayerInGameAsset.IceStoneMaterial += value;
-                    PresentMaterialAsset(5);
+                    PresentMaterialAsset((int)EPetName.ICESTONE);
                     break;
 
             }

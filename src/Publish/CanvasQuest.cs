@@ -57,7 +57,7 @@ namespace Publish
 
             listVisualMainQuest[eMainQuest].buttonClaim.SetActive(false);
 
-            SoundManager.Instance.MakeSFXUISound(2);
+            SoundManager.Instance.MakeSFXUISound(ESFXUI.SUCCESS_TOGGLE_SOUND);
             listVisualMainQuest[eMainQuest].getRewardFx.Play();
 
             SMainQuestStatus smainQuestStatus = new SMainQuestStatus();
@@ -391,7 +391,7 @@ namespace Publish
                 Debug.LogError("PresentDailyQuest Error");
             }
 
-            SoundManager.Instance.MakeSFXUISound(2);
+            SoundManager.Instance.MakeSFXUISound(ESFXUI.SUCCESS_TOGGLE_SOUND);
 
             AnalyticsManager.SendEvent("Finish Daily Quest", "On Click", "Quest " + currentDailyQuestID);
         }
