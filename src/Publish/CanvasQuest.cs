@@ -211,7 +211,7 @@ namespace Publish
                         questNotify.SetActive(true);
                     }
 
-                    return (float)currentProgress / (float)questTarget;
+                    return (float)currentProgress / questTarget;
                 }
             }
 
@@ -269,7 +269,7 @@ namespace Publish
 
                 if (currentProgress < currentDailyQuestTarget)
                 {
-                    dailyQuestProgressImage.fillAmount = (float)currentProgress / (float)currentDailyQuestTarget;
+                    dailyQuestProgressImage.fillAmount = (float)currentProgress / currentDailyQuestTarget;
                     dailyQuestProgressText.text = (int)(dailyQuestProgressImage.fillAmount * 100f) + "%";
 
                     dailyQuestProgressBar.SetActive(true);
