@@ -28,7 +28,7 @@ namespace Publish
         }
         #endregion
 
-        private void IsAvailable(string ID, string pushToken)
+        private void OnIdsAvailable(string ID, string pushToken)
 	    {
 	        playerID = ID;
             playerIDInputField.text = "Player ID: " + playerID;
