@@ -54,7 +54,7 @@ namespace SpinWheel.UI
         	// Slot count comes from the wheel's children; with 12 children anglePerslot is 360/12
         	// = 30 degrees, and integer division drops any remainder.
         	numberOfSlot = spineRect.childCount;
-            anglePerslot = (int)(angle360 / numberOfSlot);
+            anglePerslot = angle360 / numberOfSlot;
             // Must run after anglePerslot is set and before any spin, since SelectReward reads
             // slotDict.
             SetUpSpinRewardDataAndView();
@@ -342,7 +342,7 @@ namespace SpinWheel.UI
 			while (totalSec > 0)
 			{
 				totalSec--;
-				System.TimeSpan t = System.TimeSpan.FromSeconds((double)totalSec);
+				System.TimeSpan t = System.TimeSpan.FromSeconds(totalSec);
 				// Remove(0, 3) drops the "hh:" part of the TimeSpan text, leaving "mm:ss".
 				txtTimeCounter.text = string.Format("{0}: {1}s", tempStr, t.ToString().Remove(0, 3));
 				yield return waitForSec;
