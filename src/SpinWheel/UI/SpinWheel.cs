@@ -338,13 +338,13 @@ namespace SpinWheel.UI
 			// Remaining seconds are counted once, then decremented locally, so a clock change
 			// during the countdown is not picked up.
 			var totalSec = (int)(nextFreeChipTime - now).TotalSeconds;
-			var tempStr = "Next free chip in";
+			var counterPrefix = "Next free chip in";
 			while (totalSec > 0)
 			{
 				totalSec--;
-				System.TimeSpan t = System.TimeSpan.FromSeconds(totalSec);
+				System.TimeSpan timeLeft = System.TimeSpan.FromSeconds(totalSec);
 				// Remove(0, 3) drops the "hh:" part of the TimeSpan text, leaving "mm:ss".
-				txtTimeCounter.text = string.Format("{0}: {1}s", tempStr, t.ToString().Remove(0, 3));
+				txtTimeCounter.text = string.Format("{0}: {1}s", counterPrefix, timeLeft.ToString().Remove(0, 3));
 				yield return waitForSec;
 			}
 			EnableFreeChipTextCounter(false);
