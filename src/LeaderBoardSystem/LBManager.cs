@@ -168,8 +168,8 @@ namespace LeaderBoardSystem
         public LBPlayerData GetUserRankData()
         {
             // Returns a deep copy so callers cannot edit the saved record.
-            var clone = userData.userRankData;
-            return clone != null ? (LBPlayerData) clone.DeepClone() : null;
+            var userRankData = userData.userRankData;
+            return userRankData != null ? (LBPlayerData) userRankData.DeepClone() : null;
         }
 
         public LBRewardDatabase RewardDatabase
@@ -266,14 +266,14 @@ namespace LeaderBoardSystem
         /// </summary>
         public long CalculateTimeReset()
         {
-            int utcOffSet = -7;
+            int resetZoneUtcOffset = -7;
             var tz = TimeZone.CurrentTimeZone;
             var time = DateTime.Now;
             var utcOffset = tz.GetUtcOffset(time);
             // Only whole hours of the offset are used; minutes of half-hour zones are dropped.
-            var resetTime = DateTime.Today.Ticks + TimeHelper.OneHour * (utcOffset.Hours - utcOffSet);
-            var logTime = time.Ticks;
-            if (logTime > resetTime)
+            var resetTime = DateTime.Today.Ticks + TimeHelper.OneHour * (utcOffset.Hours - resetZoneUtcOffset);
+            var nowTicks = time.Ticks;
+            if (nowTicks > resetTime)
             {
                 resetTime = resetTime + TimeHelper.OneDay;
             }
