@@ -39,17 +39,17 @@ namespace UIControlder
             float cellSizeWidth = _gridLayout.cellSize.x;
 
             // Get childrent Count
-            int lineCount = _containerRectTransform.ActiveChildCount() + (isPlus1 ? 1 : 0);
+            int childCount = _containerRectTransform.ActiveChildCount() + (isPlus1 ? 1 : 0);
             
             
             // Get line count
             bool isPlusOffset = spacing > 0;        // Add 1 childrent -> Width plus or minus
-            int columnCount = lineCount;
+            int columnCount = childCount;
 
             if (_gridLayout.constraint == GridLayoutGroup.Constraint.FixedRowCount)  //Fix line count -> Calculate column count
             {
                 // For example, 7 children in 2 fixed rows gives ceil(7 / 2) = 4 columns.
-                columnCount = (int)Math.Ceiling((float)lineCount / _gridLayout.constraintCount);
+                columnCount = (int)Math.Ceiling((float)childCount / _gridLayout.constraintCount);
             }
 
             // Calculate width
@@ -73,11 +73,11 @@ namespace UIControlder
             int childrentCount = _containerRectTransform.ActiveChildCount();
             // For example, 7 children with constraintCount 3 gives ceil(7 / 3) = 3 lines. With
             // cell 100 and spacing 10 that is 330.
-            int columnCount = (int)Math.Ceiling((float)childrentCount / _gridLayout.constraintCount);
-            float width = (cellSize + spacing) * columnCount ;
+            int lineCount = (int)Math.Ceiling((float)childrentCount / _gridLayout.constraintCount);
+            float size = (cellSize + spacing) * lineCount ;
             
             // Set size
-            _containerRectTransform.sizeDelta = new Vector2( isVertical? _containerRectTransform.sizeDelta.x: width, isVertical ? width : _containerRectTransform.sizeDelta.y);
+            _containerRectTransform.sizeDelta = new Vector2( isVertical? _containerRectTransform.sizeDelta.x: size, isVertical ? size : _containerRectTransform.sizeDelta.y);
         }
         
         [ContextMenu("Update Size Vertical Layout")]
