@@ -49,23 +49,23 @@ namespace crosspromotion
                 FirebaseAnalytics.LogEvent("CrossPromotion_Open");	
             });
 
-            CrossPromotion.ListenInteractAction((interact, appId) =>
+            CrossPromotion.ListenInteractAction((interact, appConfig) =>
             {
                 //How user interact
                 switch (interact)
                 {
                     case Interact.InstallApp:
-                        FirebaseAnalytics.LogEvent("CrossPromotion_InteractAction_InstallApp", "InstallApp", appId.name);
+                        FirebaseAnalytics.LogEvent("CrossPromotion_InteractAction_InstallApp", "InstallApp", appConfig.name);
                         break;
                     case Interact.ClaimReward:
-                        FirebaseAnalytics.LogEvent("CrossPromotion_InteractAction_ClaimReward", "ClaimReward", appId.name);
+                        FirebaseAnalytics.LogEvent("CrossPromotion_InteractAction_ClaimReward", "ClaimReward", appConfig.name);
                         break;
                     default:
                         break;
                 }
                 // Logged for every interaction in addition to the specific events above; any value
                 // other than InstallApp is reported as "ClaimReward".
-                FirebaseAnalytics.LogEvent("CrossPromotion_InteractAction", new Parameter("interact", interact == Interact.InstallApp ? "InstallApp" : "ClaimReward"),new Parameter("appName",appId.name));
+                FirebaseAnalytics.LogEvent("CrossPromotion_InteractAction", new Parameter("interact", interact == Interact.InstallApp ? "InstallApp" : "ClaimReward"),new Parameter("appName",appConfig.name));
             });
 
             CrossPromotion.ListenOnCloseAction(() =>
