@@ -95,9 +95,9 @@ namespace LeaderBoardSystem.Ui
                 // span.
                 if (diff > 0)
                 {
-                    var textShow = TimeSpan.FromTicks(diff);
+                    var timeLeft = TimeSpan.FromTicks(diff);
                     // Hours drops whole days; with D2, 3h 5m 9s shows as "03h:05m:09s".
-                    var displayText = $"{textShow.Hours:D2}h:{textShow.Minutes:D2}m:{textShow.Seconds:D2}s";
+                    var displayText = $"{timeLeft.Hours:D2}h:{timeLeft.Minutes:D2}m:{timeLeft.Seconds:D2}s";
                     resetTimeText.text = displayText;
                 }
                 else
