@@ -128,7 +128,6 @@ namespace LeaderBoardSystem.Ui
             Debug.Log("Refresh List");
             var data = manager.GetTotalPlayerDataPages();
             var countItem = data.Count;
-            var maxCapacity = listItemUi.Count;
             for (int i = 0; i < listItemUi.Count; i++)
             {
                 // Rows beyond the data count are hidden, not removed, so a later larger list can

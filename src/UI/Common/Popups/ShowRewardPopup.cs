@@ -43,7 +43,6 @@ namespace UI.Common.Popups
 
             //show item
             var dataCount = rewardDataList.Count;
-            var uiCount = rewardUiList.Count;
             // Slots beyond the reward count are hidden, not destroyed, so a later shorter list can
             // reuse them.
             for (var i = 0; i < rewardUiList.Count; i++)
