@@ -24,7 +24,7 @@ namespace SpinWheel.UI
         {
             reward = rewardItem;
             this.rate = rate;
-            // rewardItem must be non-null; its type and id pick the icon.
+            // rewardItem's type and id pick the icon.
             rewardImage.sprite = ScriptableObjectData.ItemDatabase.GetItemIcon(rewardItem.itemType, rewardItem.itemId);
             rewardValue.text = rewardItem.value.ToString();
         }
