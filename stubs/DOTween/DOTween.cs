@@ -1,15 +1,19 @@
 // Stand-in for DOTween's core: tweens advanced by the engine's frames, eased OutQuad (DOTween's default), with OnComplete and Kill.
 using System;
 using System.Collections.Generic;
+using DG.Tweening.Core;
 using UnityEngine;
+
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+
+    public delegate void DOSetter<in T>(T pNewValue);
+}
 
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-
-    public delegate T DOGetter<out T>();
-
-    public delegate void DOSetter<in T>(T pNewValue);
 
     public static class DOTween
     {
