@@ -62,8 +62,7 @@ namespace UnityEngine
         {
         }
 
-        /// <summary>Forgets loaded data and placeholders, so the next Load reads the files again.</summary>
-        /// <summary>Forgets the loaded assets, as a new run would: those still held compare equal to null.</summary>
+        /// <summary>Forgets loaded data and placeholders, as a new run would: the next Load reads the files again, and data assets still held compare equal to null.</summary>
         internal static void ClearCache()
         {
             foreach (Object asset in dataAssets.Values)
