@@ -108,8 +108,8 @@ namespace UnityEngine
 
         public static void Save()
         {
-            Store s = Current;
-            File.WriteAllText(storePath, JsonConvert.SerializeObject(s, Formatting.Indented));
+            Store current = Current;
+            File.WriteAllText(storePath, JsonConvert.SerializeObject(current, Formatting.Indented));
         }
 
         /// <summary>Forgets the cached values; they are read from the file again on next use.</summary>
