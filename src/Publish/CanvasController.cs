@@ -108,7 +108,7 @@ namespace Publish
             yield return new WaitForSeconds(1);
             GetComponent<SFXSoundPlayer>().MakeSFXPlayerSound(2);
             yield return new WaitForSeconds(2.5f);
-            ScreenCover.ShowLoading(() => SceneManager.LoadScene(Scenes.GAMEPLAY), ScriptableObjectData.GameplayConstructor.HeroID + 1);
+            ScreenCover.ShowLoading(() => SceneManager.LoadScene(GameScene.GAMEPLAY), ScriptableObjectData.GameplayConstructor.HeroID + 1);
         }
         #endregion
 

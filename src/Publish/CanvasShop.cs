@@ -11,13 +11,13 @@ namespace Publish
         public void GetMoreGold(int count)
         {
             GameInit.Instance.GameDataManager.PlayerInGameAsset.ModifyAsset(AssetId.GOLD_ID, count);
-            SoundManager.Instance.MakeSFXUISound(2);
+            SoundManager.Instance.MakeSFXUISound(ESFXUI.SUCCESS_TOGGLE_SOUND);
         }
 
         public void GetMoreStamina(int count)
         {
             GameInit.Instance.GameDataManager.PlayerInGameAsset.ModifyAsset(AssetId.STAMINA_ID, count);
-            SoundManager.Instance.MakeSFXUISound(2);
+            SoundManager.Instance.MakeSFXUISound(ESFXUI.SUCCESS_TOGGLE_SOUND);
         }
         #endregion
 
