@@ -112,10 +112,10 @@ namespace Publish
             SelectCharacterToShow(currentShowedID);
             // Unlocks from sale offers happen outside this screen, so the lock icons are refreshed
             // when that event arrives; OnDestroy removes the listener.
-            Singleton<EventDispatcher>.Instance.AddListener<SaleOffItemUnlockedEvent>(Handler);
+            Singleton<EventDispatcher>.Instance.AddListener<SaleOffItemUnlockedEvent>(OnSaleOffItemUnlocked);
         }
 
-        private void Handler(SaleOffItemUnlockedEvent @event)
+        private void OnSaleOffItemUnlocked(SaleOffItemUnlockedEvent @event)
         {
             UpdateUnlockStatus();
         }
@@ -130,7 +130,7 @@ namespace Publish
 
         private void OnDestroy()
         {
-            Singleton<EventDispatcher>.Instance.RemoveListener<SaleOffItemUnlockedEvent>(Handler);
+            Singleton<EventDispatcher>.Instance.RemoveListener<SaleOffItemUnlockedEvent>(OnSaleOffItemUnlocked);
         }
 
         /// <summary>
@@ -470,8 +470,7 @@ namespace Publish
 
                 this.listSkillInfo[i].skillName.text = SoundManager.Instance.GetString(this.listSkillInfo[i].manualSkillData.SkillName);
 
-                int currentLevelSkill = 0;
-                currentLevelSkill = GameInit.Instance.GameDataManager.GetCharacterData(characterID).LevelSkill[i];
+                int currentLevelSkill = GameInit.Instance.GameDataManager.GetCharacterData(characterID).LevelSkill[i];
                 this.listSkillInfo[i].levelSkill.text = string.Format("{0}: <color=#08F700FF>{1}/{2}</color>", SoundManager.Instance.GetString("Level word"), currentLevelSkill, this.listSkillInfo[i].manualSkillData.SkillDataLevel.Length);
 
                 this.listSkillInfo[i].duration.text = string.Format("{0}: <color=#08F700FF>{1}s</color>",SoundManager.Instance.GetString("Duration word"), this.listSkillInfo[i].manualSkillData.SkillDataLevel[currentLevelSkill - 1].Duration);
