@@ -42,7 +42,7 @@ namespace Common.Pooling
 
         GameObject CreateMoreInstance(ObjectPoolItem objectPoolItem)
         {
-            List<GameObject> objects = new List<GameObject>();
+            List<GameObject> objects;
             int keyIndex = objectPoolItem.poolItem.GetInstanceID();
             if (pooler.TryGetValue(keyIndex, out objects))
             {

@@ -116,7 +116,7 @@ namespace LeaderBoardSystem.Ui
             // in RefreshList.
             if (maxCapacity < countItem)
             {
-                List<LBPlayerRankUi> newItems = new List<LBPlayerRankUi>();
+                List<LBPlayerRankUi> newItems;
                 TrashMan.AddMissingItemToList(maxCapacity, countItem, playerRankRowPrefab, listContainer, out newItems, Vector3.one);
                 listItemUi.AddRange(newItems);
             }

@@ -59,7 +59,7 @@ namespace LeaderBoardSystem.Ui
             var countMax = rewardUiList.Count;
             if (countData > countMax)
             {
-                List<LBRewardRowUi> addList = new List<LBRewardRowUi>();
+                List<LBRewardRowUi> addList;
                 TrashMan.AddMissingItemToList<LBRewardRowUi>(countMax, countData, rowPrefab, container, out addList, Vector3.one);
                 rewardUiList.AddRange(addList);
             }
