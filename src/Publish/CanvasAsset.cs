@@ -102,7 +102,7 @@ namespace Publish
             {
                 yield return new WaitForSeconds(300f);
                 var stamina = GameInit.Instance.GameDataManager.PlayerInGameAsset.Stamina;
-                if (stamina >= 5)
+                if (stamina >= GameConfig.MAX_STAMINA)
                 {
                     continue;
                 }
